@@ -576,10 +576,10 @@ namespace Doped
                     // menuselect already being wrapped into range above.
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Black;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Black;
 
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     // POPstep reaches 1 when the popup is confirmed with A. In trial mode,
                     // confirming quit shows the purchase screen with adreturn 0, and there B exits
                     // the game. Any other answer clears the quit flag.
@@ -644,10 +644,10 @@ namespace Doped
                     }
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Black;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Black;
 
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     if (player.Abutton == true )
                     {
                         ShowUpdate = false;
@@ -1269,12 +1269,12 @@ namespace Doped
                     }
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Brown;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Brown;
 
                     }
                     if (menuselect != 99)
                     {
-                        menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                        menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     }
                     break;
                 // Case 8 is the quantity entry for a trade. The amount can come from the triggers,
@@ -1497,9 +1497,9 @@ namespace Doped
 
                     for (int select = 0; select <= menunumber; select++)
                     {
-                        menucolour[select] = Microsoft.Xna.Framework.Graphics.Color.Brown;
+                        menucolour[select] = Microsoft.Xna.Framework.Color.Brown;
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     // The cursor x positions step by 0.05 for digits 0 to 9. The delete, max and
                     // confirm buttons sit further right.
                     switch (menuselect)
@@ -1743,10 +1743,10 @@ namespace Doped
                     }
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Brown;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Brown;
 
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     // This if has no braces, so only the POPstep 0 block depends on A. The first
                     // answered popup for the highlighted entry is handled below on a later frame.
                     if(player.Abutton ==true)
@@ -2053,10 +2053,10 @@ namespace Doped
                     if (menuselect < 0) menuselect = menunumber;
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Black;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Black;
 
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.PaleVioletRed;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.PaleVioletRed;
                     if (player.Bbutton == true)
                     {
                         gamestate = adreturn;
@@ -2092,10 +2092,10 @@ namespace Doped
                     if (menuselect < 0) menuselect = menunumber;
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Black;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Black;
 
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     if (menuselect == 0) { auxsprite[7].intial(0.09f, 0.49f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); } // cursor position
                     else
                     {
@@ -2697,9 +2697,9 @@ namespace Doped
 
                     for (int select = 0; select <= menunumber; select++)
                     {
-                        menucolour[select] = Microsoft.Xna.Framework.Graphics.Color.Brown;
+                        menucolour[select] = Microsoft.Xna.Framework.Color.Brown;
                     }
-                    menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                    menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     switch (menuselect)
                     {
                         case 0:
@@ -2795,12 +2795,12 @@ namespace Doped
                     if (menuselect < 0) menuselect = menunumber;
                     for (int temp = 0; temp <= menunumber; temp++)
                     {
-                        menucolour[temp] = Microsoft.Xna.Framework.Graphics.Color.Black;
+                        menucolour[temp] = Microsoft.Xna.Framework.Color.Black;
 
                     }
                     if (menuselect != 99)
                     {
-                        menucolour[menuselect] = Microsoft.Xna.Framework.Graphics.Color.Red;
+                        menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     }
                     if (player.Bbutton == true)
                     {
