@@ -32,7 +32,8 @@ namespace Microsoft.Xna.Framework.GamerServices
             { Keys.Up, 11 }, { Keys.Down, 12 }, { Keys.Left, 13 }, { Keys.Right, 14 }
         };
 
-        // SDL_GameControllerAxis numbers of the triggers, and their keys.
+        // SDL_GameControllerAxis numbers of the triggers, and their keys; a trigger axis at rest is
+        // short.MinValue, which SDL reports as no pull.
         static readonly Dictionary<Keys, int> triggers = new Dictionary<Keys, int>
         {
             { Keys.Z, 4 }, { Keys.C, 5 }
@@ -86,7 +87,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             foreach (var pair in buttons)
                 SDL_JoystickSetVirtualButton(joystick, pair.Value, (byte)(Down(keys, pair.Key) || held.Contains(pair.Value) ? 1 : 0));
             foreach (var pair in triggers)
-                SDL_JoystickSetVirtualAxis(joystick, pair.Value, (short)(Down(keys, pair.Key) || held.Contains(100 + pair.Value) ? 32767 : 0));
+                SDL_JoystickSetVirtualAxis(joystick, pair.Value, (short)(Down(keys, pair.Key) || held.Contains(100 + pair.Value) ? short.MaxValue : short.MinValue));
         }
 
         bool Down(KeyboardState keys, Keys key)
