@@ -62,6 +62,7 @@ namespace Doped
             ScribbleSmall,
             ScribbleBig,
             Scribble,
+            ScribbleHuge,
             TypeWriter,
             AndesSmall,
             GiantSerious,
