@@ -38,8 +38,9 @@ namespace Doped
                 if(failcount >100)
                 {
                     // The current state is kept in Prosavereturn so that the save page (case 26)
-                    // can return the player to it after sign-in.
-                    Prosavereturn = gamestate;
+                    // can return the player to it after sign-in; counting on in state 25 itself
+                    // keeps the state it came from.
+                    if (gamestate != 25) Prosavereturn = gamestate;
                     gamestate = 25;
                     Setup();
                 }
@@ -51,9 +52,9 @@ namespace Doped
                 // from 0 to 6.
                 if (TrackNumber == 99) TrackNumber = 6; else TrackNumber = TrackNumber - 1;
                 if (TrackNumber <0) TrackNumber = 6;
-                // Once Milestones[10] is set, track 6 is skipped in every direction: LB lands on
+                // Until Milestones[10] is set, track 6 is skipped in every direction: LB lands on
                 // 5, while RB and auto-advance wrap to 0.
-                if (ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 5;
+                if (!ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 5;
                 // The running cue is stopped at once before a new one is fetched, because a cue
                 // taken from the sound bank plays alongside any cue already playing.
                 cue.Stop(Microsoft.Xna.Framework.Audio.AudioStopOptions.Immediate);
@@ -66,7 +67,7 @@ namespace Doped
                 // from "off" it yields 100 and then wraps to 0.
                 TrackNumber = TrackNumber + 1;
                 if (TrackNumber > 6) TrackNumber = 0;
-                if (ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 0;
+                if (!ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 0;
                 cue.Stop(Microsoft.Xna.Framework.Audio.AudioStopOptions.Immediate);
                 cue = soundBank.GetCue("Track" + TrackNumber.ToString());
                 cue.Play();
@@ -77,7 +78,7 @@ namespace Doped
             {
                 TrackNumber = TrackNumber + 1;
                 if (TrackNumber > 6) TrackNumber = 0;
-                if (ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 0;
+                if (!ShoveProfile.Milestones[10] && TrackNumber == 6) TrackNumber = 0;
                 cue = soundBank.GetCue("Track" + TrackNumber.ToString());
                 cue.Play();
             }

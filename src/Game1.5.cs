@@ -260,11 +260,12 @@ namespace Doped
         /// <summary>
         /// Opens tutorial page ShowScreen, which indexes HLP, at 90% of the screen with a 5%
         /// margin. player.reset() and Tutcontrol.release() come first, so any button still held
-        /// does not dismiss the pop-up straight away.
+        /// does not dismiss the pop-up straight away; the player's control rests until it closes.
         /// </summary>
         public void TutorialPopup(int ShowScreen)
         {
             player.reset();
+            player.active = false;
             tutshow = ShowScreen;
             Tutcontrol.active = true;
             Tutcontrol.test(ControllingPlayer);

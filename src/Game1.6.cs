@@ -63,6 +63,8 @@ namespace Doped
                     options(0.1f, 0.5f, 0.06f);
                     write(TXT.Scribble, Caption[0], 0.1f, 0.2f, Color.Black);
                     write(TXT.Scribble, Caption[1], 0.1f, 0.27f, Color.Black);
+                    if (Customstep == 6)
+                        write(TXT.ScribbleSmall, CustomMode + ", police: " + Coplevel + ", $" + cash, 0.1f, 0.37f, Color.Black);
                     break;
                 case state.Numberpad:
                     show(pic.WoodBench);
@@ -122,6 +124,8 @@ namespace Doped
                         write(TXT.ScribbleSmall, (stock[i].movedir == 2 ? "+" : stock[i].movedir == 1 ? "-" : "") + stock[i].move, 0.9f, y, c);
                     }
                     write(TXT.ScribbleSmall, "Cash $" + cash + "   Rent $" + debt + "   Space " + scribble + "   Day " + (daypast + 1), 0.06f, 0.92f, Color.Black);
+                    if (gamestate == 13)
+                        write(TXT.ScribbleSmall, "Worth $" + networth, 0.06f, 0.87f, Color.Black);
                     break;
                 case state.Stockpage:
                     show(pic.Barrels);
