@@ -41,13 +41,25 @@ sealed class Play : IDisposable
         Frames(1);
     }
 
+    /// <summary>
+    /// A game at its main menu whose billing stand-in this test's own call has set to paid.
+    /// </summary>
+    public static Play Paid()
+    {
+        var play = new Play();
+        Guide.SimulateTrialMode = false;
+        return play.ToMenu();
+    }
+
     public int State { get { return Game.gamestate; } }
 
-    public void Frames(int count)
+    public void Frames(int count, bool draw = true)
     {
         for (int i = 0; i < count; i++)
         {
             pump.Invoke(platform, null);
+            if (!draw)
+                Game.SuppressDraw();
             Game.RunOneFrame();
         }
     }
@@ -91,16 +103,17 @@ sealed class Play : IDisposable
     }
 
     /// <summary>
-    /// From the intro through the title, sign-in and storage device to the main menu.
+    /// From the intro through the title, sign-in and storage device to the main menu; the intro's
+    /// frames, which the start test draws, are not drawn here.
     /// </summary>
     public Play ToMenu()
     {
         KeyboardPad.Hold(A, true);
         while (State == 0)
-            Frames(1);
+            Frames(1, false);
         KeyboardPad.Hold(A, false);
         while (State == 1)
-            Frames(1);
+            Frames(1, false);
         Press(A);
         Frames(5);
         Assert.Equal(3, State);
@@ -120,22 +133,55 @@ sealed class Play : IDisposable
     /// <summary>
     /// A field of one of the game's objects, such as stock[2] or Gamemaster.
     /// </summary>
-    public static T Of<T>(object owner, string field)
+    static T Of<T>(object owner, string field)
     {
         return (T)owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 
-    public static void SetOf(object owner, string field, object value)
+    public Stock Stock(int index)
     {
-        owner.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
+        return Get<Stock[]>("stock")[index];
     }
 
-    public object Stock(int index)
+    public Master Master { get { return Get<Master>("Gamemaster"); } }
+
+    public Game1.ShovePersonal Profile { get { return Get<Game1.ShovePersonal>("ShoveProfile"); } }
+
+    public bool Popup { get { return Get<Controls>("POPcontrol").active; } }
+
+    public bool Help { get { return Get<Controls>("Tutcontrol").active; } }
+
+    public bool Exiting { get { return Of<int>(platform, "_isExiting") > 0; } }
+
+    public string ProfileFile { get { return Path.Combine(Folder, Environment.UserName + ".sav"); } }
+
+    public string PublicFile { get { return Path.Combine(Folder, "Public.sav"); } }
+
+    /// <summary>
+    /// From the main menu: New Game, the mode's entry, its high score table, A; the help page that
+    /// opens the first game is closed.
+    /// </summary>
+    public Play NewGame(int mode)
     {
-        return Get<Array>("stock").GetValue(index);
+        Press(A);
+        for (int i = 0; i < mode; i++)
+            Press(Down);
+        Press(A, A);
+        if (Help)
+            Press(B);
+        return this;
     }
 
-    public object Master { get { return Get<object>("Gamemaster"); } }
+    /// <summary>
+    /// Buys (or sells) the most of the highlighted good from an office list, back on the list.
+    /// </summary>
+    public void Trade(bool buy)
+    {
+        Press(A);
+        if (!buy)
+            Press(Right);
+        Press(A, Start, B);
+    }
 
     static FieldInfo Field(string name)
     {
