@@ -139,7 +139,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job19_ShouldersStepTracksAStoppedTrackAdvancesAndTrackSixIsLocked()
+    public void Job19_ShouldersStepTracksAStoppedTrackAdvancesTrackSixIsLockedAndTheJukeboxPlaysOrStops()
     {
         using (var play = new Play().ToMenu())
         {
@@ -156,6 +156,18 @@ public class MenuTests
             play.Frames(1);
             Assert.Equal(0, play.Game.TrackNumber);
             Assert.Equal("Track0", play.Get<Microsoft.Xna.Framework.Audio.Cue>("cue").Name);
+
+            play.NewGame(0);
+            play.Press(Play.Start, Play.Down, Play.Down, Play.A);
+            Assert.Equal(22, play.State);
+            int chosen = (play.Game.TrackNumber + 2) % 6;
+            play.Press(Play.Down, Play.Down, Play.A);
+            Assert.Equal(chosen, play.Game.TrackNumber);
+            Assert.Equal("Track" + chosen, play.Get<Microsoft.Xna.Framework.Audio.Cue>("cue").Name);
+            play.Press(Play.X);
+            play.Frames(5);
+            Assert.Equal(99, play.Game.TrackNumber);
+            Assert.True(play.Get<Microsoft.Xna.Framework.Audio.Cue>("cue").IsStopped);
         }
     }
 
