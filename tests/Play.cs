@@ -19,7 +19,10 @@ sealed class Play : IDisposable
     public const int LT = 4, RT = 5;
 
     public static readonly string Storage = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-    public static string Folder { get { return Path.Combine(Storage, "MoonShine"); } }
+    /// <summary>
+    /// The storage container's folder, the one folder the game makes in the storage stand-in.
+    /// </summary>
+    public static string Folder { get { return Directory.GetDirectories(Storage)[0]; } }
 
     public readonly Game1 Game;
     readonly object platform;
