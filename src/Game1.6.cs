@@ -200,6 +200,9 @@ namespace Doped
                     write(TXT.SeriousHeader, "Jukebox", 0.1f, 0.04f, Color.Black);
                     options(0.1f, 0.2f, 0.08f);
                     break;
+                case state.Input:
+                    write(TXT.Serious, "Type your name; Enter ends it", 0.1f, 0.45f, Color.Black);
+                    break;
                 case state.Cops:
                     newsdraw.draw(spriteBatch);
                     for (int i = 0; i <= 6; i++)
