@@ -110,11 +110,11 @@ namespace Doped
                     show(pic.KeyripTriggerRev);
                     show(pic.curbarrel);
                     // One row per good at the height of the cursor that Update moves over it.
-                    float rowtop = gamestate == 13 ? 0.36f : 0.41f;
-                    write(TXT.ScribbleSmall, "Price   Held   Avg   Rating   Move", 0.55f, rowtop - 0.06f, Color.Black);
+                    float[] rows = gamestate == 13 ? new[] { 0.36f, 0.44f, 0.52f, 0.61f, 0.68f, 0.76f, 0.84f } : new[] { 0.41f, 0.46f, 0.51f, 0.56f, 0.605f, 0.65f, 0.7f };
+                    write(TXT.ScribbleSmall, "Price   Held   Avg   Rating   Move", 0.55f, rows[0] - 0.06f, Color.Black);
                     for (int i = 0; i <= 6; i++)
                     {
-                        float y = gamestate == 13 ? new float[] { 0.36f, 0.44f, 0.52f, 0.61f, 0.68f, 0.76f, 0.84f }[i] : new float[] { 0.41f, 0.46f, 0.51f, 0.56f, 0.605f, 0.65f, 0.7f }[i];
+                        float y = rows[i];
                         Color c = i == menuselect ? Color.Red : Color.Black;
                         write(TXT.ScribbleSmall, stock[i].name, 0.12f, y, c);
                         write(TXT.ScribbleSmall, "$" + stock[i].value, 0.55f, y, c);
