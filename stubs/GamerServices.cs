@@ -94,7 +94,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// <summary>
         /// The text the on-screen keyboard holds while it is open.
         /// </summary>
-        internal static string KeyboardText;
+        static string KeyboardText;
         static string keyboardTitle;
         static string gameTitle;
 
