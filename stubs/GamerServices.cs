@@ -3,6 +3,7 @@
 // game calls are here. The Guide's dialogs complete in GamerServicesComponent.Update, on the game's
 // thread, as XNA did; the billing side always answers unpaid.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework.Storage;
 
@@ -97,6 +98,10 @@ namespace Microsoft.Xna.Framework.GamerServices
         static string KeyboardText;
         static string keyboardTitle;
         static string gameTitle;
+
+        // MonoGame gives the window its first title in SDL alone, so Window.Title is null until set.
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern IntPtr SDL_GetWindowTitle(IntPtr window);
 
         /// <summary>
         /// Trial unless a test's own call clears it. Nothing in the game or its start sets it.
@@ -205,7 +210,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             if (KeyboardOpen)
             {
                 if (gameTitle == null)
-                    gameTitle = window.Title;
+                    gameTitle = Marshal.PtrToStringUTF8(SDL_GetWindowTitle(window.Handle));
                 window.Title = keyboardTitle + ": " + KeyboardText;
             }
             else if (gameTitle != null)
