@@ -2754,7 +2754,7 @@ namespace Doped
                             menuselect--;
                             if (ShoveProfile.Milestones[10] != true)
                             {
-                                if (menuselect <= menunumber - 1) { }
+                                if (menuselect >= 0) { }
                                 else { menuselect = 5; }
                             }
                             break;
@@ -2776,7 +2776,7 @@ namespace Doped
                             menuselect--;
                             if (ShoveProfile.Milestones[10] != true)
                             {
-                                if (menuselect <= menunumber - 1) { }
+                                if (menuselect >= 0) { }
                                 else { menuselect = 5; }
                             }
                             break;

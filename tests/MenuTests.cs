@@ -164,6 +164,9 @@ public class MenuTests
             play.Press(Play.Down, Play.Down, Play.A);
             Assert.Equal(chosen, play.Game.TrackNumber);
             Assert.Equal("Track" + chosen, play.Get<Microsoft.Xna.Framework.Audio.Cue>("cue").Name);
+            play.Game.menuselect = 0;
+            play.Press(Play.Up);
+            Assert.Equal(5, play.Game.menuselect);
             play.Press(Play.X);
             play.Frames(5);
             Assert.Equal(99, play.Game.TrackNumber);
