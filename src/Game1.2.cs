@@ -3092,10 +3092,11 @@ namespace Doped
                 }
                 if(Tutcontrol.Abutton ==true)
                 {
-                    // A closes only tutorial page 3, the one shown when a custom game starts. The
-                    // other pages close with B.
+                    // A on tutorial page 3, shown when a new game starts, closes it and turns the
+                    // tutorial on; B closes it without. The other pages close with B.
                     if(tutshow == 3)//Fib to continue tut
                     {
+                        for (int i = 0; i <= 4; i++) { Tutorial[i] = true; }
                         player.active = true;
                         Tutcontrol.release();
                         Tutcontrol.active = false;

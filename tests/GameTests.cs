@@ -229,6 +229,7 @@ public class GameTests
             play.Press(Play.B);
             Assert.False(play.Help);
             play.Pull(Play.RT);
+            Assert.False(play.Help);
             play.Press(Play.Back);
             play.Pull(Play.RT);
             Assert.Equal(6, play.Get<int>("tutshow"));
@@ -236,6 +237,28 @@ public class GameTests
             play.Pull(Play.LT);
             Assert.Equal(5, play.Get<int>("tutshow"));
             play.Press(Play.B);
+            Assert.False(play.Help);
+        }
+    }
+
+    [Fact]
+    public void Job23_AOnPageThreeTakesTheTutorialItsPagesOpenOnceOverTheirScreens()
+    {
+        using (var play = new Play().ToMenu().NewGame(0, true))
+        {
+            Assert.False(play.Help);
+            foreach (int page in new[] { 5, 11, 15 })
+            {
+                play.Pull(Play.RT);
+                Assert.True(play.Help);
+                Assert.Equal(page, play.Get<int>("tutshow"));
+                play.Press(Play.B);
+            }
+            play.Press(Play.A);
+            Assert.Equal(17, play.State);
+            play.Pull(Play.RT);
+            play.Pull(Play.RT);
+            Assert.Equal(19, play.State);
             Assert.False(play.Help);
         }
     }

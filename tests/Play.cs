@@ -162,16 +162,16 @@ sealed class Play : IDisposable
 
     /// <summary>
     /// From the main menu: New Game, the mode's entry, its high score table, A; the help page that
-    /// opens the first game is closed.
+    /// opens the first game is closed with B, or with A to take the tutorial.
     /// </summary>
-    public Play NewGame(int mode)
+    public Play NewGame(int mode, bool tutorial = false)
     {
         Press(A);
         for (int i = 0; i < mode; i++)
             Press(Down);
         Press(A, A);
         if (Help)
-            Press(B);
+            Press(tutorial ? A : B);
         return this;
     }
 
