@@ -361,8 +361,8 @@ namespace Doped
 
             Tutcontrol.reset();
 
-            // Tutorial flags are cleared, but tutdone is then set to true, so no tutorial shows
-            // from a fresh load until something resets it.
+            // Tutorial flags are cleared, and tutdone is set so the first new game offers the
+            // tutorial on help page 3, where A turns the flags on.
             for (int i = 0; i <= 4; i++)
             { Tutorial[i] = false; }
 
