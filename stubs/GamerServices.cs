@@ -100,7 +100,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         static string gameTitle;
 
         // MonoGame gives the window its first title in SDL alone, so Window.Title is null until set.
-        [DllImport("libSDL2-2.0.so.0")]
+        [DllImport(KeyboardPad.Sdl)]
         static extern IntPtr SDL_GetWindowTitle(IntPtr window);
 
         /// <summary>

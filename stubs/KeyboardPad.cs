@@ -10,7 +10,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 {
     public class KeyboardPad
     {
-        const string Sdl = "libSDL2-2.0.so.0";
+        internal const string Sdl = "libSDL2-2.0.so.0";
 
         [DllImport(Sdl)]
         static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
