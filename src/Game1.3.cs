@@ -429,9 +429,8 @@ namespace Doped
                             {
                                 worth += stock[a].owned * stock[a].value;
                             }
-                            // The goal check compares cash alone with GoalLimit, but the remaining
-                            // amount shown below uses full worth. The figure can be zero or
-                            // negative while cash still has not crossed the limit.
+                            // The goal check compares cash alone with GoalLimit, as NewDay does, and
+                            // the remaining amount shown below uses cash too.
                             if (cash > Gamemaster.GoalLimit)
                             {
                                 Caption[0] = "Congratulations";
@@ -442,7 +441,7 @@ namespace Doped
                             }
                             else
                             {
-                                Caption[0] = "You have $" + (Gamemaster.GoalLimit - worth).ToString() + " left to reach the goal";
+                                Caption[0] = "You have $" + (Gamemaster.GoalLimit - cash).ToString() + " left to reach the goal";
                                 Caption[1] = "You have taken " + (daypast + 1).ToString() + " days so far";
                                 showtip = false;
                             }

@@ -400,7 +400,7 @@ namespace Doped
                                 // The personal file is named from the gamer tag, so each signed-in
                                 // profile has its own save.
                                 filepath = Path.Combine(container.Path, GamerTag + ".sav");
-                                FileStream fs = File.Open(filepath, FileMode.Open, FileAccess.Read);
+                                using FileStream fs = File.Open(filepath, FileMode.Open, FileAccess.Read);
                                 XmlSerializer Shoveload = new XmlSerializer(typeof(ShovePersonal));
                                 ShoveProfile = ( ShovePersonal)Shoveload.Deserialize(fs);
                                 fs.Close();
@@ -425,7 +425,7 @@ namespace Doped
                             try
                             {
                                 filepath = Path.Combine(container.Path, "Public.sav");
-                                FileStream fs = File.Open(filepath, FileMode.Open, FileAccess.Read);
+                                using FileStream fs = File.Open(filepath, FileMode.Open, FileAccess.Read);
                                 XmlSerializer Shoveload = new XmlSerializer(typeof(ShovePublic));
                                 ShoveHighScore = (ShovePublic)Shoveload.Deserialize(fs);
                                 fs.Close();
@@ -569,7 +569,8 @@ namespace Doped
                 }
                 // Milestones match on the mode name text set in freshgame. These strings must stay
                 // the same in both places. The comparison direction follows each mode's scoring:
-                // the day-count goal modes use <=.
+                // the day-count goal modes use <=. A Dollar Dash lost to debt keeps scorepass 0 and
+                // earns nothing.
                 if(ShoveProfile.ModeName == "Quick Play" && scorepass >= milelimit[0])
                 {
                     Award[0] = true;
@@ -578,7 +579,7 @@ namespace Doped
                 {
                     Award[1] = true;
                 }
-                if (ShoveProfile.ModeName == "Dollar Dash" && scorepass <= milelimit[2])
+                if (ShoveProfile.ModeName == "Dollar Dash" && scorepass > 0 && scorepass <= milelimit[2])
                 {
                     Award[2] = true;
                 } 

@@ -506,9 +506,7 @@ namespace Doped
                     case 5:
                         for (int i = 0; i <= 6; i++)
                         {
-                            // Unlike the single-stock case 5, this adds the drop to move instead
-                            // of subtracting it.
-                            stock[i].move = stock[i].move + (stock[i].value - stock[i].min);
+                            stock[i].move = stock[i].move - (stock[i].value - stock[i].min);
                             stock[i].value = stock[i].min;
                         }
                         break;

@@ -127,9 +127,9 @@ namespace Doped
 
         public void purchase(int amount)
         {
-            // Weighted average of the old holding and the new lot at the current value; integer
-            // division truncates, and the int casts on owned wrap past int range.
-            avgprice = (((int)owned * avgprice) + (amount * value)) / ((int)owned + amount);
+            // Weighted average of the old holding and the new lot at the current value, worked in
+            // long so large holdings do not wrap; integer division truncates.
+            avgprice = (int)(((owned * avgprice) + ((long)amount * value)) / (owned + amount));
             owned = owned + amount;
         }
         public void sell(int amount)
