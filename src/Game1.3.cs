@@ -424,11 +424,6 @@ namespace Doped
                             }
                             break;
                         case 1:
-                            worth = cash;
-                            for (int a = 0; a <= 6; a++)
-                            {
-                                worth += stock[a].owned * stock[a].value;
-                            }
                             // The goal check compares cash alone with GoalLimit, as NewDay does, and
                             // the remaining amount shown below uses cash too.
                             if (cash > Gamemaster.GoalLimit)
