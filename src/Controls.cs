@@ -201,22 +201,22 @@ namespace Doped
             if (Dup[1])
             {
                 if (!Dup[0])
-                    dpad = "Up"; ;
+                    dpad = "Up";
             }
             if (Ddown[1])
             {
                 if (!Ddown[0])
-                    dpad = "Down"; ;
+                    dpad = "Down";
             }
             if (Dleft[1])
             {
                 if (!Dleft[0])
-                    dpad = "Left"; ;
+                    dpad = "Left";
             }
             if (Dright[1])
             {
                 if (!Dright[0])
-                    dpad = "Right"; ;
+                    dpad = "Right";
             }
             if (Apres[1])
             {

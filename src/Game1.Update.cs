@@ -2611,7 +2611,7 @@ namespace Doped
                         {
                             if (Customstep == 3)
                             {
-                                cash = (int)transamount;
+                                cash = transamount;
                             }
                         }
                         
@@ -2653,7 +2653,7 @@ namespace Doped
                             {
                                 if (Customstep == 3)
                                 {
-                                    cash = (int)transamount;
+                                    cash = transamount;
                                 }
                             }
                             

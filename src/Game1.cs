@@ -305,7 +305,7 @@ namespace Doped
             font[2] = Content.Load<SpriteFont>("Fonts\\scribblesmall");
             font[3] = Content.Load<SpriteFont>("Fonts\\scribblebig");
             font[4] = Content.Load<SpriteFont>("Fonts\\scribble");
-            font[5] = Content.Load<SpriteFont>("Fonts\\ScribbleHuge"); ;
+            font[5] = Content.Load<SpriteFont>("Fonts\\ScribbleHuge");
             font[6] = Content.Load<SpriteFont>("Fonts\\Typewriter");
             font[7] = Content.Load<SpriteFont>("Fonts\\AndesSmall");
             font[8] = Content.Load<SpriteFont>("Fonts\\Giantserious");

@@ -31,22 +31,22 @@ namespace Doped
 		public void randomize()
 		{
 
-            float tempmin, tempmax;
+            float quarter, valuequarter;
             int tempstage;
-            float tempmove;
+            int tempmove;
 			if (value == target || target > max || target < min)
 			{
 				// Integer division happens before the float store, so a range of 10 gives a
 				// quarter of 2, not 2.5.
-				tempmin = (max - min) / 4;
+				quarter = (max - min) / 4;
 				// Which quarter of the range the value sits in, counted from 1; a value at max
 				// gives 5, which matches no branch and leaves stage 0.
-				tempmax = (value - min) / tempmin + 1;
+				valuequarter = (value - min) / quarter + 1;
 				tempstage = 0;
                
 				// Below the top quarter, holding shares biases the target into quarters 2-3,
 				// holding none into quarters 1-2.
-				if ((int)tempmax < 4)
+				if ((int)valuequarter < 4)
 				{
 					if (owned > 0)
 					{
@@ -57,7 +57,7 @@ namespace Doped
 						tempstage = randomizer.Next(1,3);
 					}
 				}
-                else if ((int)tempmax == 4)
+                else if ((int)valuequarter == 4)
                 {
                     if (owned > 0)
                     {
@@ -70,7 +70,7 @@ namespace Doped
 				}
 				// Next's upper bound is exclusive, so stage 2 with a quarter of 25 gives an offset
 				// of 25 to 49.
-				target = randomizer.Next((int)(tempmin*(tempstage-1)),(int)(tempmin*tempstage));
+				target = randomizer.Next((int)(quarter*(tempstage-1)),(int)(quarter*tempstage));
 				target = target + min;
 			}
 
@@ -78,7 +78,7 @@ namespace Doped
 			{
 				// Momentum grows by a random step between a tenth and half of movemax, capped at
 				// movemax after the branches.
-				tempmove = (movemax / 10);
+				tempmove = movemax / 10;
 				if (target - value < momentum)
 				{
                     momentum = target - value;
@@ -89,14 +89,14 @@ namespace Doped
 				{
 					move = momentum;
 					value = value + momentum;
-					momentum = momentum + randomizer.Next((int)(tempmove), (int)(tempmove) * 5);
+					momentum = momentum + randomizer.Next(tempmove, tempmove * 5);
 				}
 
 			}
 			// reverse direction
 			else if (value > target)
 			{
-				tempmove = (movemax / 10);
+				tempmove = movemax / 10;
                 if (value - target < momentum)
                 {
                     momentum = value - target;
@@ -107,7 +107,7 @@ namespace Doped
                 {
                     move = -momentum;
                     value = value - momentum;
-                    momentum = momentum + randomizer.Next((int)(tempmove), (int)(tempmove) * 5);
+                    momentum = momentum + randomizer.Next(tempmove, tempmove * 5);
                 }
 			}
 			else if (value == target)

@@ -32,8 +32,8 @@ namespace Doped
             // Speed is a percentage per update, so a spedx of 100 moves one unit a frame.
             speedX = spedx / 100f;
             speedY = spedy / 100f;
-            size.Width = (int)(sizex * (float)viewports.X);
-            size.Height =(int)(sizey * (float)viewports.Y);
+            size.Width = (int)(sizex * viewports.X);
+            size.Height =(int)(sizey * viewports.Y);
             size.X = (int)position.X;
             size.Y = (int)position.Y;
             live = true;
