@@ -105,12 +105,12 @@ namespace Doped
                 case state.pricespagedodgy:
                 case state.Pricespagemed:
                 case state.Pricespagegood:
-                    show(gamestate == 10 ? pic.CrapBack : gamestate == 12 ? pic.OkBack : pic.CleanPage);
+                    show(gamestate == (int)state.pricespagedodgy ? pic.CrapBack : gamestate == (int)state.Pricespagemed ? pic.OkBack : pic.CleanPage);
                     show(pic.Keyriptrigger);
                     show(pic.KeyripTriggerRev);
                     show(pic.curbarrel);
                     // One row per good at the height of the cursor that Update moves over it.
-                    float[] rows = gamestate == 13 ? new[] { 0.36f, 0.44f, 0.52f, 0.61f, 0.68f, 0.76f, 0.84f } : new[] { 0.41f, 0.46f, 0.51f, 0.56f, 0.605f, 0.65f, 0.7f };
+                    float[] rows = gamestate == (int)state.Pricespagegood ? new[] { 0.36f, 0.44f, 0.52f, 0.61f, 0.68f, 0.76f, 0.84f } : new[] { 0.41f, 0.46f, 0.51f, 0.56f, 0.605f, 0.65f, 0.7f };
                     write(TXT.ScribbleSmall, "Price   Held   Avg   Rating   Move", 0.55f, rows[0] - 0.06f, Color.Black);
                     for (int i = 0; i <= 6; i++)
                     {
@@ -124,7 +124,7 @@ namespace Doped
                         write(TXT.ScribbleSmall, (stock[i].movedir == 2 ? "+" : stock[i].movedir == 1 ? "-" : "") + stock[i].move, 0.9f, y, c);
                     }
                     write(TXT.ScribbleSmall, "Cash $" + cash + "   Rent $" + debt + "   Space " + scribble + "   Day " + (daypast + 1), 0.06f, 0.92f, Color.Black);
-                    if (gamestate == 13)
+                    if (gamestate == (int)state.Pricespagegood)
                         write(TXT.ScribbleSmall, "Worth $" + networth, 0.06f, 0.87f, Color.Black);
                     break;
                 case state.Stockpage:

@@ -178,7 +178,7 @@ namespace Doped
                     break;
             }
             storeown[Gamemaster.pagesel] = 1;  //open initial store
-            gamestate = 17;
+            gamestate = (int)state.newspage;
             Gamemaster.nextpagesel = Gamemaster.pagesel;
             if(tutdone == true)
             {
@@ -196,7 +196,7 @@ namespace Doped
         public void NewDay()
         {
             Scoredone = false;
-            adreturn = 3;
+            adreturn = (int)state.mainmenu;
             // dayleft goes below zero in the cash and net-worth goal modes, which start at 0. Only
             // GoalType 0 reads it as a deadline.
             dayleft = dayleft - 1;
@@ -237,7 +237,7 @@ namespace Doped
                             }
                             else
                             {
-                                gamestate = 23;
+                                gamestate = (int)state.Input;
                                 Hiscoretype = 2;
                                 // In Survival the score is the number of days lived, not money.
                                 scorepass = daypast;
@@ -259,7 +259,7 @@ namespace Doped
                             // with debt not subtracted.
                             scorepass = evaltemp;
                             gameend = true;
-                            gamestate = 23;
+                            gamestate = (int)state.Input;
                             Hiscoretype = 2;
                         }
                     }
@@ -272,7 +272,7 @@ namespace Doped
                     {
                         scorepass = daypast;
                         gameend = true;
-                        gamestate = 23;
+                        gamestate = (int)state.Input;
                         Hiscoretype = 2;
                     }
                     break;
@@ -290,7 +290,7 @@ namespace Doped
                     {
                         scorepass = daypast;
                         gameend = true;
-                        gamestate = 23;
+                        gamestate = (int)state.Input;
                         Hiscoretype = 2;
                     }
                     break;
@@ -308,7 +308,7 @@ namespace Doped
                 if (evaltemp < 0)//if stocks cover debt, no lose
                 {
                     gameend = true;
-                    gamestate = 7;  //Set state
+                    gamestate = (int)state.Highscore;  //Set state
                     Hiscoretype = 3;
                 }
                 else
@@ -335,7 +335,7 @@ namespace Doped
                     stock[i].randomize();
                     movestore[i, 0] = stock[i].move;
                 }
-                gamestate = 24; //On to newspaper
+                gamestate = (int)state.Cops; //On to newspaper
             }
             else
             {
@@ -978,13 +978,13 @@ namespace Doped
                     {
                         container.Dispose();
                     }
-                    gamestate = 2;
+                    gamestate = (int)state.introwait;
                     NeedLoad = true;
                 }
             }
             catch
             {
-                gamestate = 2;
+                gamestate = (int)state.introwait;
                 NeedLoad = true;
             }
         }

@@ -21,13 +21,13 @@ namespace Doped
         /// </summary>
         public void Setup()
         {
-            // Reset on every entry. The storage-selector screen (case 26) only opens its prompt
+            // Reset on every entry. The storage-selector screen (SelectStorage) only opens its prompt
             // while POPstep is 0.
             POPstep = 0;
-            switch (gamestate)
+            switch ((state)gamestate)
             {
-                case 28: Secretplayer = true; break;
-                case 29:
+                case state.SecretTitle: Secretplayer = true; break;
+                case state.SecretGame:
                     HALBERTdone = false;
                     // Next(1, 3) returns only 1 or 2, so the two branches below cover every result
                     // and Secretplayer is always set.
@@ -37,7 +37,7 @@ namespace Doped
                     Secretremain = 20;
                     secretselect = 1;
                     break;
-                case 0: // SPLASH SCREEN 1
+                case state.intro: // SPLASH SCREEN 1
                     alpha = 256;
                     SaveSetup();
                     auxsprite[0].intial(0f, 0.2f, 0f, -0.2f, 0f, 24f, 1f, 1f); // blue
@@ -46,12 +46,12 @@ namespace Doped
                     menuselect = 0; // none
                     break;
 
-                case 1: // SPLASH SCREEN 2
+                case state.intro2: // SPLASH SCREEN 2
                     auxsprite[2].intial(0.08f, 1.1f, 0.08f, 0.55f, 0f, 110f, 0.8f, 0.4f); // dped
                     auxsprite[11].intial(0.255f, 0.855f, 0f, 0f, 0f, 0f, 0.045f, 0.06f); // license
                     auxsprite[35].intial(0.57f, 0.62f, 0f, 0f, 0f, 0f, 0.12f, 0.15f); // logo
                     break;
-                case 3: // MAIN MENU
+                case state.mainmenu: // MAIN MENU
                     // Where a presence call like this appears, it is skipped when no profile is
                     // signed in on ControllingPlayer.
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.SurvivalMode; }
@@ -87,7 +87,7 @@ namespace Doped
                             menuoptions[6] = "Quit To Library";
                         }
                     break;
-                case 4: // SELECTMODE 
+                case state.newmenu: // SELECTMODE 
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.SurvivalMode; }
                     auxsprite[3].intial(0.55f, 0.5f, 0.55f, 0.5f, 0f, 0f, 0.5f, 0.7f); // paper
                     if (Guide.IsTrialMode == false)
@@ -120,7 +120,7 @@ namespace Doped
                         menuoptions[6] = "Custom (Locked)";
                     }
                     break;
-                case 10: // STOCK SUMMARY
+                case state.pricespagedodgy: // STOCK SUMMARY
                     // Each tutorial popup shows once. The flag is cleared here so coming back to
                     // the screen does not show it again.
                     if(Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
@@ -166,7 +166,7 @@ namespace Doped
                     scribble = SpaceUsed.ToString() + "/ " + SpaceMax.ToString();
                     break;  
 
-                case 12: // stock bought
+                case state.Pricespagemed: // stock bought
                     if (Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
                     auxsprite[15].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
@@ -204,7 +204,7 @@ namespace Doped
                     scribble = SpaceUsed.ToString() + "/ " + SpaceMax.ToString();
                     break;
 
-                case 13: // stock sold
+                case state.Pricespagegood: // stock sold
                     if (Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
                     auxsprite[18].intial(0.05f, 0.05f, 0f, 0f, 0f, 0f, 0.9f, 1f); // back
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
@@ -246,7 +246,7 @@ namespace Doped
                     scribble = SpaceUsed.ToString() + "/ " + SpaceMax.ToString();
                     break;
 
-                case 14: // Transfer Setup
+                case state.Stockpage: // Transfer Setup
                     if (Tutorial[1] == true) { TutorialPopup(7); Tutorial[1] = false; }
                     auxsprite[8].intial(0.06f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
@@ -255,7 +255,7 @@ namespace Doped
                     menunumber = 1;
                     break;
 
-                case 16: // Pause
+                case state.StartMenu: // Pause
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.TryingForRecord; }
                     if (Guide.IsTrialMode == true)
                     {
@@ -287,7 +287,7 @@ namespace Doped
                     }
                     break;
 
-                case 8: // number input for transfer
+                case state.transaction: // number input for transfer
                     if (Tutorial[2] == true) { TutorialPopup(9); Tutorial[2] = false; }
                     auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
@@ -334,7 +334,7 @@ namespace Doped
                     transamount = transmax;
                     break;
 
-                case 17: // New Days News
+                case state.newspage: // New Days News
                     auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
                     auxsprite[16].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
                     auxsprite[17].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
@@ -353,7 +353,7 @@ namespace Doped
                     newsdraw.picture = newspic[Gamemaster.newspick];
                     break;
 
-                case 15: // Day Done
+                case state.Nextday: // Day Done
                     if (Tutorial[4] == true) { TutorialPopup(15); Tutorial[4] = false; }
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
 
@@ -493,7 +493,7 @@ namespace Doped
                         }
                     }
                     break;
-                case 18: // ads
+                case state.splashpage: // ads
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WastingTime; }
                     ads[0].intial(0.64f, 0f, 0f, 0f, 0f, 0f, 0.31f, 0.61f);
                     ads[4].intial(0.04f, 0.04f, 0f, 0f, 0f, 0f, 0.6f, 0.7f);
@@ -506,7 +506,7 @@ namespace Doped
                     pausetimer = 0;
                     break;
 
-                case 19: // MENU
+                case state.Property: // MENU
                     if(Tutorial[3] == true) { TutorialPopup(11); Tutorial[3] = false; }
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
@@ -526,7 +526,7 @@ namespace Doped
                     menuoptions[8] = "Tonics";
                     break;
 
-                case 7: // SCORE
+                case state.Highscore: // SCORE
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.PuzzleMode; }
                     Scoretest();
                     Modenumber = hiscoreshow;
@@ -538,13 +538,13 @@ namespace Doped
                     Modename[4] = "Brewsters Billions";
                     Modename[5] = "      Survival";
 
-                    // In Hiscoretype 2 the score screen is left straight away for state 27.
-                    // milereturn records 7 so that screen can come back here, and alpha is reset
+                    // In Hiscoretype 2 the score screen is left straight away for MileStoneAward.
+                    // milereturn records Highscore so that screen can come back here, and alpha is reset
                     // to 0.
-                    if (Hiscoretype == 2) { alpha = 0; milereturn = 7; gamestate = 27; } 
+                    if (Hiscoretype == 2) { alpha = 0; milereturn = (int)state.Highscore; gamestate = (int)state.MileStoneAward; } 
                     break;
 
-                case 20: // milestones
+                case state.Milestones: // milestones
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.Score; }
                     menunumber = 9;
                     menuselect = 0;
@@ -557,7 +557,7 @@ namespace Doped
                     }
                     break;
 
-                case 5: // custom menu
+                case state.custommenu: // custom menu
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WaitingInLobby; }
                     Caption[0] = "";
                     Caption[1] = "";
@@ -605,7 +605,7 @@ namespace Doped
                     }
                     break;
 
-                case 21: // custom menu number entry
+                case state.Numberpad: // custom menu number entry
                     if (Tutorial[2] == true) { TutorialPopup(9); Tutorial[2] = false; }
                     auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
@@ -627,7 +627,7 @@ namespace Doped
                     // Custom number entry starts at the minimum allowed value, not at the maximum.
                     transamount = Numbermin;
                     break;
-                case 22: // Music Menu
+                case state.AudioPage: // Music Menu
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WaitingForPlayers; }
                     auxsprite[22].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // lights
                     // A TrackNumber of 99 means no saved track, so the highlight falls back to the
@@ -645,7 +645,7 @@ namespace Doped
                     else { menuoptions[6] = "*Achieve all Milestones to Unlock*"; }
                     break;
 
-                case 23: // popup name
+                case state.Input: // popup name
                     // test records whether the on-screen keyboard opened. GetText receives the
                     // result later, so playername stays null until then. The Guide can only show
                     // one dialog at a time, so nothing is attempted while it is visible.
@@ -666,7 +666,7 @@ namespace Doped
                     }
                     break;
 
-                case 24: // raid
+                case state.Cops: // raid
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.Outnumbered; }
                     if (Gamemaster.Cops == true)
                     {
@@ -712,9 +712,9 @@ namespace Doped
                         else
                         {
                             // Without a raid this goes straight to the news screen. The state is
-                            // set before the recursive Setup so that call builds case 17. GetNews
+                            // set before the recursive Setup so that call builds newspage. GetNews
                             // runs first so the news screen uses the new picture index.
-                            gamestate = 17;
+                            gamestate = (int)state.newspage;
                             Gamemaster.GetNews();
                             NewsEffect();
                             Setup();
@@ -727,14 +727,14 @@ namespace Doped
                     {
                         // With cops turned off, the raid screen is skipped and the news screen
                         // takes its place.
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Gamemaster.GetNews();
                         NewsEffect();
                         Setup();
                     }    
                     break;
 
-                case 25: // cloudupdate
+                case state.SignIn: // cloudupdate
                     test = false;
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { test = true; }
                     else
@@ -756,7 +756,7 @@ namespace Doped
                     }
                     break;
 
-                case 26: // cloudtest
+                case state.SelectStorage: // cloudtest
                     test = false;
                     Isdone = false;
                     // POPstep has just been set to 0 at the top of Setup, so this reset has no
@@ -777,7 +777,7 @@ namespace Doped
                     }
                     break;
 
-                case 6: // how to play
+                case state.howtoplay: // how to play
                     HTPselect = 0;
                     break;
 

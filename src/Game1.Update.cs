@@ -26,10 +26,10 @@ namespace Doped
                 catch
                 { }
             }
-            // The controlling profile counts as lost only from gamestate 3 upward and only while
-            // the Guide is closed. State 25 (profile load) also counts on every frame, so
+            // The controlling profile counts as lost only from mainmenu upward and only while
+            // the Guide is closed. SignIn (profile load) also counts on every frame, so
             // failcount keeps growing there.
-            if ((gamestate >= 3 && (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] == null && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible != true)) || gamestate == 25)
+            if ((gamestate >= (int)state.mainmenu && (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] == null && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible != true)) || gamestate == (int)state.SignIn)
             {
                 failcount = failcount + 1;
                 // A little over 100 consecutive qualifying frames are needed before the game
@@ -37,17 +37,17 @@ namespace Doped
                 // therefore does not trigger it. failcount is not reset in this method.
                 if(failcount >100)
                 {
-                    // The current state is kept in Prosavereturn so that the save page (case 26)
-                    // can return the player to it after sign-in; counting on in state 25 itself
-                    // keeps the state it came from.
-                    if (gamestate != 25) Prosavereturn = gamestate;
-                    gamestate = 25;
+                    // The current state is kept in Prosavereturn so that the save page
+                    // (SelectStorage) can return the player to it after sign-in; counting on in
+                    // SignIn itself keeps the state it came from.
+                    if (gamestate != (int)state.SignIn) Prosavereturn = gamestate;
+                    gamestate = (int)state.SignIn;
                     Setup();
                 }
             }
-            if (player.LB == true && gamestate > 2)
+            if (player.LB == true && gamestate > (int)state.introwait)
             {
-                // 99 means "music off" (set from the jukebox, case 22). Stepping back from off
+                // 99 means "music off" (set from the jukebox, AudioPage). Stepping back from off
                 // starts at the last track, 6. Otherwise the track steps down by one and wraps
                 // from 0 to 6.
                 if (TrackNumber == 99) TrackNumber = 6; else TrackNumber = TrackNumber - 1;
@@ -61,7 +61,7 @@ namespace Doped
                 cue = soundBank.GetCue("Track" + TrackNumber.ToString());
                 cue.Play();
             }
-            if (player.RB == true && gamestate > 2)
+            if (player.RB == true && gamestate > (int)state.introwait)
             {
                 // RB steps forward and wraps 6 to 0. Unlike LB, it does not special-case 99, so
                 // from "off" it yields 100 and then wraps to 0.
@@ -89,34 +89,34 @@ namespace Doped
        
             // Back opens the help page for the current screen, but only when no tutorial is
             // already up. The page numbers match the tutorial chains handled at the end of this
-            // method. States 10, 12 and 13 (the three office stock lists) share page 5.
+            // method. The three office stock lists share page 5.
             if (Microsoft.Xna.Framework.Input.GamePad.GetState(ControllingPlayer).Buttons.Back == Microsoft.Xna.Framework.Input.ButtonState.Pressed && Tutcontrol.active != true)
             {
    
-                switch (gamestate)
+                switch ((state)gamestate)
                 {
-                    case 17:
+                    case state.newspage:
                         TutorialPopup(4);
                         break;
-                    case 14:
+                    case state.Stockpage:
                         TutorialPopup(7);
                         break;
-                    case 8:
+                    case state.transaction:
                         TutorialPopup(9);
                         break;
-                    case 19:
+                    case state.Property:
                         TutorialPopup(11);
                         break;
-                    case 10:
+                    case state.pricespagedodgy:
                         TutorialPopup(5);
                         break;
-                    case 13:
+                    case state.Pricespagegood:
                         TutorialPopup(5);
                         break;
-                    case 12:
+                    case state.Pricespagemed:
                         TutorialPopup(5);
                         break;
-                    case 15:
+                    case state.Nextday:
                         TutorialPopup(15);
                         break;
                 }
@@ -141,23 +141,23 @@ namespace Doped
 
 
 
-            switch (gamestate)
+            switch ((state)gamestate)
             {
-                // Case 31 is reached from main-menu item 5. A, B or Start returns to the main
+                // Patch is reached from main-menu item 5. A, B or Start returns to the main
                 // menu.
-                case 31:
+                case state.Patch:
                     if(player.Abutton == true || player.Bbutton == true || player.Start == true)
                     {
-                        gamestate = 3;
+                        gamestate = (int)state.mainmenu;
                         Setup();
                     }
 
 
                     break;
-                // Case 29 is the hidden coin-taking game. Each turn a player takes 1 to 3 coins
+                // SecretGame is the hidden coin-taking game. Each turn a player takes 1 to 3 coins
                 // from Secretremain. POPstep 0 means choosing; POPstep 1 means the confirm popup
                 // was answered.
-                case 29:
+                case state.SecretGame:
                     if (POPstep == 0)
                     {
                         // The computer opponent, HALBERT, moves only on player 2's turn
@@ -226,21 +226,22 @@ namespace Doped
                                 player.release();
                                 alpha = 0;
                                 Secretplayer = true;
-                                gamestate = 28;
+                                gamestate = (int)state.SecretTitle;
                                 // Only a finished game against HALBERT can show the awards page
-                                // (27). milereturn sends it back to 28 afterwards. alpha was
-                                // zeroed above because case 27 uses it as the award index.
+                                // (MileStoneAward). milereturn sends it back to SecretTitle
+                                // afterwards. alpha was zeroed above because MileStoneAward uses
+                                // it as the award index.
                                 if(SecretAI ==true)
                                 {
                                     if(Award[9] == true && ShoveProfile.Milestones[9] != true)
                                     {
-                                        milereturn = 28;
-                                        gamestate = 27;
+                                        milereturn = (int)state.SecretTitle;
+                                        gamestate = (int)state.MileStoneAward;
                                     }
                                     if (Award[10] == true && ShoveProfile.Milestones[10] != true)
                                     {
-                                        milereturn = 28;
-                                        gamestate = 27;
+                                        milereturn = (int)state.SecretTitle;
+                                        gamestate = (int)state.MileStoneAward;
                                     }
                                 }
                                 
@@ -291,10 +292,10 @@ namespace Doped
                         }
                     }
                     break;
-                // Case 28 is the mode screen of the hidden game. With Secretplayer true, A moves
+                // SecretTitle is the mode screen of the hidden game. With Secretplayer true, A moves
                 // on, X shows help, and B leaves for credits (9). With Secretplayer false, A
                 // starts two-player, X starts against HALBERT, and B goes back.
-                case 28:
+                case state.SecretTitle:
                     if(player.Abutton ==true && Secretplayer == true)
                     {
                         Secretplayer = false;
@@ -315,7 +316,7 @@ namespace Doped
                     }
                     if(player.Bbutton == true && Secretplayer ==true)
                     {
-                        gamestate = 9;
+                        gamestate = (int)state.Credits;
                         player.release();
                     }
                     // SecretAI must be set before Setup so the new round knows which mode it is
@@ -323,14 +324,14 @@ namespace Doped
                     if(player.Abutton == true && Secretplayer == false)
                     {
                         SecretAI = false;
-                        gamestate = 29;
+                        gamestate = (int)state.SecretGame;
                         Setup();
                         player.release();
                     }
                     if (player.Xbutton == true && Secretplayer == false)
                     {
                         SecretAI = true;
-                        gamestate = 29;
+                        gamestate = (int)state.SecretGame;
                         Setup();
                         player.release();
                     }
@@ -338,9 +339,9 @@ namespace Doped
 
 
                     break;
-                // Case 0 is the intro animation. While pausetimer counts down, nothing moves.
+                // intro is the intro animation. While pausetimer counts down, nothing moves.
                 // Afterwards the two intro sprites advance each frame, and any pad may skip ahead.
-                case 0:
+                case state.intro:
                     //timer to show animation
                     if (pausetimer == 0)
                     {
@@ -357,7 +358,7 @@ namespace Doped
                             if (Microsoft.Xna.Framework.Input.GamePad.GetState(temp).Buttons.A == Microsoft.Xna.Framework.Input.ButtonState.Pressed || Microsoft.Xna.Framework.Input.GamePad.GetState(temp).Buttons.Start == Microsoft.Xna.Framework.Input.ButtonState.Pressed)
                             {
 
-                                gamestate = 1; //go to next screen prep
+                                gamestate = (int)state.intro2; //go to next screen prep
                                 pausetimer = 0;
                                 auxsprite[0].intial(0f, -0.2f, 0f, -0.2f, 0f, 0f, 1f, 1f);//stop moving fast
                                 auxsprite[1].live = false;
@@ -374,11 +375,11 @@ namespace Doped
                     //after animation is finished//don't wait for button press
                     if (auxsprite[0].position.Y == auxsprite[0].moveto.Y)
                     {
-                        gamestate = 1;
+                        gamestate = (int)state.intro2;
                         Setup();
                     }
                     break;
-                case 1:
+                case state.intro2:
 
                     // The logo drops until it reaches its target Y (screen Y grows downward). Then
                     // normal input is enabled for the "press button" screen.
@@ -390,14 +391,14 @@ namespace Doped
                     }
                     else
                     {
-                        gamestate = 2;
+                        gamestate = (int)state.introwait;
                         player.active = true;//allow normal input again //"Press Button to Start" appears
                         auxsprite[1].live = false;//remove text
                     }
                     break;
 
 
-                case 2:
+                case state.introwait:
                     //Wait for  press then go to ProfileLoad screen
                     for (Microsoft.Xna.Framework.PlayerIndex temp = 0; temp <= Microsoft.Xna.Framework.PlayerIndex.Four; temp++)
                     {
@@ -407,8 +408,8 @@ namespace Doped
                             ControllingPlayer = temp; //set controller to one pressed
                             // The profile-load page (25) then goes on to the save page (26), which
                             // returns to Prosavereturn = 3, the main menu.
-                            Prosavereturn = 3;
-                            gamestate = 25;
+                            Prosavereturn = (int)state.mainmenu;
+                            gamestate = (int)state.SignIn;
                             Setup();
                             // alpha starts at 256 and the menu counts it down by one per frame for
                             // the fade-in.
@@ -417,9 +418,9 @@ namespace Doped
                         }
                     }
                     break;
-                // Case 3 is the main menu. Stick and d-pad both step the selection, and it wraps
+                // mainmenu is the main menu. Stick and d-pad both step the selection, and it wraps
                 // between 0 and menunumber.
-                case 3:
+                case state.mainmenu:
                     //menu
                     if(alpha >0)
                     {
@@ -454,7 +455,7 @@ namespace Doped
                     {
                         defaults();
                         ShovePrep(5);
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Setup();
                     }
                     if (player.Xbutton == true)
@@ -463,7 +464,7 @@ namespace Doped
                         // here.
                         Microsoft.Xna.Framework.GamerServices.Guide.ShowSignIn(1, false);
                         Prosavereturn = gamestate;
-                        gamestate = 26;
+                        gamestate = (int)state.SelectStorage;
                         Setup();
                     }
                     if (player.Abutton == true)
@@ -471,7 +472,7 @@ namespace Doped
                         if (menuselect == 0)
                         {
                             lastmenu[0] = menuselect;
-                            gamestate = 4;
+                            gamestate = (int)state.newmenu;
                             Setup();
                             player.release();
                         }
@@ -497,16 +498,16 @@ namespace Doped
                             if (menuselect == 1)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 6;
-                                HTPreturn = 3;
+                                gamestate = (int)state.howtoplay;
+                                HTPreturn = (int)state.mainmenu;
                                 Setup();
                                 player.release();
                             }
                             if (menuselect == 2)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 7;
-                                adreturn = 3;
+                                gamestate = (int)state.Highscore;
+                                adreturn = (int)state.mainmenu;
                                 Hiscoretype = 0;
                                 Setup();
                                 player.release();
@@ -514,21 +515,21 @@ namespace Doped
                             if (menuselect == 3)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 9;
-                                adreturn = 3;
+                                gamestate = (int)state.Credits;
+                                adreturn = (int)state.mainmenu;
                                 player.release();
                             }
                             if (menuselect == 4)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 18;
-                                adreturn = 3;
+                                gamestate = (int)state.splashpage;
+                                adreturn = (int)state.mainmenu;
                                 Setup();
                                 player.release();
                             }
                             if (menuselect == 5)
                             {
-                                gamestate = 31;
+                                gamestate = (int)state.Patch;
                             }
                         }
                         else
@@ -536,16 +537,16 @@ namespace Doped
                             if (menuselect == 1)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 6;
-                                HTPreturn = 3;
+                                gamestate = (int)state.howtoplay;
+                                HTPreturn = (int)state.mainmenu;
                                 Setup();
                                 player.release();
                             }
                             if (menuselect == 2)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 7;
-                                adreturn = 3;
+                                gamestate = (int)state.Highscore;
+                                adreturn = (int)state.mainmenu;
                                 Hiscoretype = 0;
                                 Setup();
                                 player.release();
@@ -553,21 +554,21 @@ namespace Doped
                             if (menuselect == 3)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 20;
-                                adreturn = 3;
+                                gamestate = (int)state.Milestones;
+                                adreturn = (int)state.mainmenu;
                                 Setup();
                                 player.release();
                             }
                             if (menuselect == 4)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 9;
-                                adreturn = 3;
+                                gamestate = (int)state.Credits;
+                                adreturn = (int)state.mainmenu;
                                 player.release();
                             }
                             if (menuselect == 5)
                             {
-                                gamestate = 31;
+                                gamestate = (int)state.Patch;
                             }
 
                         }
@@ -590,7 +591,7 @@ namespace Doped
                         {if(Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode ==true)
                             {
                                 lastmenu[0] = menuselect;
-                                gamestate = 18;
+                                gamestate = (int)state.splashpage;
                                 adreturn = 0;
                                 Setup();
                                 player.release();
@@ -608,10 +609,10 @@ namespace Doped
                         }
                     }
                     break;
-                // Case 4 is mode select. Entries 0, 2 and 5 open their high-score screens in every
+                // newmenu is mode select. Entries 0, 2 and 5 open their high-score screens in every
                 // mode. Entries 1, 3 and 4 do so only in the full game; in trial mode they go to
                 // the purchase screen. Entry 6 is the custom game.
-                case 4:
+                case state.newmenu:
                     if (alpha >0)
                     {
                         alpha = alpha - 1;
@@ -639,7 +640,7 @@ namespace Doped
 
                     if (player.Bbutton == true)
                     {
-                        gamestate = 3;
+                        gamestate = (int)state.mainmenu;
                         Setup();
                         player.release();
                     }
@@ -655,8 +656,8 @@ namespace Doped
                         if (menuselect == 0)
                         {
                             
-                            gamestate = 7;
-                            adreturn = 4;
+                            gamestate = (int)state.Highscore;
+                            adreturn = (int)state.newmenu;
                             Hiscoretype = 1;
                             // hiscoreshow takes the menu index. The high-score screen (7, type 1)
                             // uses it to pick the mode, and its A press starts a game through
@@ -670,8 +671,8 @@ namespace Doped
                             if (menuselect == 5)
                             {
                                 
-                                gamestate = 7;
-                                adreturn = 4;
+                                gamestate = (int)state.Highscore;
+                                adreturn = (int)state.newmenu;
                                 Hiscoretype = 1;
                                 hiscoreshow = menuselect;
                                 Setup();
@@ -682,8 +683,8 @@ namespace Doped
                                 if (menuselect == 2)
                                 {
                                     
-                                    gamestate = 7;
-                                    adreturn = 4;
+                                    gamestate = (int)state.Highscore;
+                                    adreturn = (int)state.newmenu;
                                     Hiscoretype = 1;
                                     hiscoreshow = menuselect;
                                     Setup();
@@ -694,8 +695,8 @@ namespace Doped
                                     if (menuselect < 5 && Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == true)
                                     {
                                         
-                                        gamestate = 18;
-                                        adreturn = 4;
+                                        gamestate = (int)state.splashpage;
+                                        adreturn = (int)state.newmenu;
                                         Setup();
                                         player.release();
                                     }
@@ -704,8 +705,8 @@ namespace Doped
                                         if (menuselect < 5 && Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == false)
                                         {
                                             
-                                            gamestate = 7;
-                                            adreturn = 4;
+                                            gamestate = (int)state.Highscore;
+                                            adreturn = (int)state.newmenu;
                                             Hiscoretype = 1;
                                             hiscoreshow = menuselect;
                                             Setup();
@@ -716,7 +717,7 @@ namespace Doped
                                             if(menuselect == 6 && Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == false)
                                             {
                                                 
-                                                gamestate = 5;
+                                                gamestate = (int)state.custommenu;
                                                 Customstep = 0;
                                                 Setup();
                                                 player.release(); 
@@ -725,8 +726,8 @@ namespace Doped
                                             {
                                                 if (menuselect == 6 && Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == true)
                                                 {
-                                                    gamestate = 18;
-                                                    adreturn = 4;
+                                                    gamestate = (int)state.splashpage;
+                                                    adreturn = (int)state.newmenu;
                                                     Setup();
                                                     player.release();
                                                 }
@@ -743,9 +744,10 @@ namespace Doped
                     }
 
                     break;
-                // Case 11 is a dispatcher only. It sends the player to the office screen (10, 12
-                // or 13) for the office in Gamemaster.pagesel, without waiting a frame.
-                case 11:
+                // PricespageSelect is a dispatcher only. It sends the player to the office screen
+                // (pricespagedodgy, Pricespagemed or Pricespagegood) for the office in
+                // Gamemaster.pagesel, without waiting a frame.
+                case state.PricespageSelect:
                     if(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -755,23 +757,23 @@ namespace Doped
                     switch (Gamemaster.pagesel)
                     {
                         case 0:
-                            gamestate = 10;
+                            gamestate = (int)state.pricespagedodgy;
                             Setup();
                             break;
                         case 1:
-                            gamestate = 12;
+                            gamestate = (int)state.Pricespagemed;
                             Setup();
                             break;
                         case 2:
-                            gamestate = 13;
+                            gamestate = (int)state.Pricespagegood;
                             Setup();
                             break;
                     }
 
                     break;
-                // Cases 10, 12 and 13 are the same stock list drawn for three offices. Only the
-                // cursor coordinates differ between them.
-                case 10:
+                // pricespagedodgy, Pricespagemed and Pricespagegood are the same stock list drawn
+                // for three offices. Only the cursor coordinates differ between them.
+                case state.pricespagedodgy:
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -830,26 +832,26 @@ namespace Doped
                     if (player.Abutton == true)
                     {
                         stocktrack = menuselect;
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                         player.release();
                     }
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     if (player.Rtrig == true) //news special to stocks
                     {
-                        gamestate = 19;
+                        gamestate = (int)state.Property;
                         Setup();
                         player.release();
                     }
                     if (player.Ltrig == true) // MY store
                     {
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Setup();
                         player.release();
                     }
@@ -857,7 +859,7 @@ namespace Doped
 
 
                     break;
-                case 12:
+                case state.Pricespagemed:
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -911,31 +913,31 @@ namespace Doped
                     if (player.Abutton == true)
                     {
                         stocktrack = menuselect;
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                         player.release();
                     }
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     if (player.Rtrig == true) 
                     {
-                        gamestate = 19;
+                        gamestate = (int)state.Property;
                         Setup();
                         player.release();
                     }
                     if (player.Ltrig == true) 
                     {
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Setup();
                         player.release();
                     }
                     break;
-                case 13:
+                case state.Pricespagegood:
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -989,34 +991,34 @@ namespace Doped
                     if (player.Abutton == true)
                     {
                         stocktrack = menuselect;
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                         player.release();
                     }
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     if (player.Rtrig == true) 
                     {
-                        gamestate = 19;
+                        gamestate = (int)state.Property;
                         Setup();
                         player.release();
                     }
                     if (player.Ltrig == true) 
                     {
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Setup();
                         player.release();
                     }
                     break;
-                // Case 14 is the buy/sell choice for one stock. stockflick holds the neighbouring
+                // Stockpage is the buy/sell choice for one stock. stockflick holds the neighbouring
                 // stock indices for the trigger shortcuts, wrapping 0 to 6. For example,
                 // stocktrack 0 gives 6 and 1.
-                case 14:
+                case state.Stockpage:
                     stockflick[0] = stocktrack - 1;
                     stockflick[1] = stocktrack + 1;
                     if (stockflick[0] < 0) stockflick[0] = 6;
@@ -1064,7 +1066,7 @@ namespace Doped
                             stockbuy = false;
                         }
  
-                        gamestate = 8;
+                        gamestate = (int)state.transaction;
                         Setup();
                         player.release();
                     }
@@ -1072,7 +1074,7 @@ namespace Doped
                     {
                         // Going back through the dispatcher (11) returns to whichever office
                         // screen the player owns.
-                        gamestate = 11;
+                        gamestate = (int)state.PricespageSelect;
                         player.release();
                     }
                     if (player.Ltrig == true)
@@ -1088,15 +1090,15 @@ namespace Doped
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     
                     break;
-                // Case 16 is the in-game options menu. strtmnu holds the screen to return to.
+                // StartMenu is the in-game options menu. strtmnu holds the screen to return to.
                 // Entry 6 saves, and the last entry quits to the main menu.
-                case 16:
+                case state.StartMenu:
                     switch (player.sticky)
                     {
                         case "Up":
@@ -1130,15 +1132,15 @@ namespace Doped
                                 break;
                             case 1:
                                 lastmenu[1] = menuselect;
-                                gamestate = 6;
-                                HTPreturn = 16;
+                                gamestate = (int)state.howtoplay;
+                                HTPreturn = (int)state.StartMenu;
                                 Setup();
                                 player.release();
                                 break;
                             case 2:
                                 lastmenu[1] = menuselect;
-                                gamestate = 22;
-                                adreturn = 16;
+                                gamestate = (int)state.AudioPage;
+                                adreturn = (int)state.StartMenu;
                                 Setup();
                                 player.release();
                                 break;
@@ -1146,24 +1148,24 @@ namespace Doped
                                 if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == true)
                                 {
                                     lastmenu[1] = menuselect;
-                                    gamestate = 18;
-                                    adreturn = 16;
+                                    gamestate = (int)state.splashpage;
+                                    adreturn = (int)state.StartMenu;
                                     Setup();
                                     player.release();
                                 }
                                 else
                                 {
                                     lastmenu[1] = menuselect;
-                                    gamestate = 20;
-                                    adreturn = 16;
+                                    gamestate = (int)state.Milestones;
+                                    adreturn = (int)state.StartMenu;
                                     Setup();
                                     player.release();
                                 }
                                 break;
                             case 4:
                                 lastmenu[1] = menuselect;
-                                gamestate = 7;
-                                adreturn = 16;
+                                gamestate = (int)state.Highscore;
+                                adreturn = (int)state.StartMenu;
                                 Hiscoretype = 0;
                                 Setup();
                                 player.release();
@@ -1171,8 +1173,8 @@ namespace Doped
 
                             case 5:
                                 lastmenu[1] = menuselect;
-                                gamestate = 9;
-                                adreturn = 16;
+                                gamestate = (int)state.Credits;
+                                adreturn = (int)state.StartMenu;
                                 Setup();
                                 player.release();
                                 break;
@@ -1189,7 +1191,7 @@ namespace Doped
                                     // top of Update can be used.
                                     if (FAIL != true)
                                     {
-                                        gamestate = 3;
+                                        gamestate = (int)state.mainmenu;
                                         Setup();
                                     }
                                 }
@@ -1236,7 +1238,7 @@ namespace Doped
                             
 
                             
-                            // This break leaves case 16 at once, so on the frame the quit popup
+                            // This break leaves StartMenu at once, so on the frame the quit popup
                             // opens the POPstep handling and recolouring below do not run.
                             break;
                         }
@@ -1249,7 +1251,7 @@ namespace Doped
                             {
                                 lastmenu[0] = 0;
                                 lastmenu[1] = 0;
-                                gamestate = 3;
+                                gamestate = (int)state.mainmenu;
                                 Setup();
                                 player.release();
                                 alpha = 255;
@@ -1278,10 +1280,10 @@ namespace Doped
                         menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
                     }
                     break;
-                // Case 8 is the quantity entry for a trade. The amount can come from the triggers,
+                // transaction is the quantity entry for a trade. The amount can come from the triggers,
                 // the on-screen digit pad (0 to 9, 10 = delete, 11 = max, 12 = confirm) or a
                 // chat-pad keyboard.
-                case 8:
+                case state.transaction:
                     switch (player.stickx)
                     {
                         case "Left":
@@ -1403,19 +1405,19 @@ namespace Doped
                         // narrowed from its wider type here.
                         stock[stocktrack].purchase((int)transamount);
                         cash = cash - (stock[stocktrack].value * transamount);
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                     }
                     if (player.Start == true && transamount <= transmax && transamount > 0 && stockbuy ==false)
                     {
                         stock[stocktrack].sell((int)transamount);
                         cash = cash + (stock[stocktrack].value * transamount);
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                     }
                     if (player.Start == true && transamount == 0)
                     {
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                         player.release();
                     }
@@ -1445,19 +1447,19 @@ namespace Doped
                         {
                             stock[stocktrack].purchase((int)transamount);
                             cash = cash - (stock[stocktrack].value * transamount);
-                            gamestate = 14;
+                            gamestate = (int)state.Stockpage;
                             Setup();
                         }
                         if (menuselect == 12 && transamount <= transmax && transamount > 0 && stockbuy == false)
                         {
                             stock[stocktrack].sell((int)transamount);
                             cash = cash + (stock[stocktrack].value * transamount);
-                            gamestate = 14;
+                            gamestate = (int)state.Stockpage;
                             Setup();
                         }
                         if (menuselect == 12 && transamount == 0)
                         {
-                            gamestate = 14;
+                            gamestate = (int)state.Stockpage;
                             Setup();
                             player.release();
                         }
@@ -1491,7 +1493,7 @@ namespace Doped
                     
                     if (player.Bbutton == true)
                     {
-                        gamestate = 14;
+                        gamestate = (int)state.Stockpage;
                         Setup();
                         player.release();
                     }
@@ -1546,8 +1548,8 @@ namespace Doped
                             break;
                     }
                     break;
-                // Case 15 ends the day. A runs NewDay unless prevent is set.
-                case 15:
+                // Nextday ends the day. A runs NewDay unless prevent is set.
+                case state.Nextday:
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -1555,13 +1557,13 @@ namespace Doped
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     if (player.Ltrig == true)
                     {
-                        gamestate = 19;
+                        gamestate = (int)state.Property;
                         Setup();
                         player.release();
                     }
@@ -1571,33 +1573,33 @@ namespace Doped
 
                     }
                     break;
-                case 17:
+                case state.newspage:
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
                     }
                     if (player.Rtrig == true)
                     {
-                        gamestate = 11;
+                        gamestate = (int)state.PricespageSelect;
                         Setup();
                         player.release();
                     }
                     if (player.Start == true) //options menu
                     {
-                        gamestate = 16;
-                        strtmnu = 17;
+                        gamestate = (int)state.StartMenu;
+                        strtmnu = (int)state.newspage;
                         Setup();
                         player.release();
                     }
 
                     break;
-                // Case 18 is the purchase/splash screen. adreturn 0 means it was reached from
+                // splashpage is the purchase/splash screen. adreturn 0 means it was reached from
                 // quitting in trial mode, so B there exits the game. Outside trial mode the 0 is
-                // turned into a return to the main menu (3).
-                case 18:
+                // turned into a return to mainmenu.
+                case state.splashpage:
                     if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode != true && adreturn == 0) //if not in trial mode don't show the ad
                     {
-                        adreturn = 3;
+                        adreturn = (int)state.mainmenu;
                     }
                     // A manual page change also restarts the 1000-frame timer, so the page does
                     // not turn again straight away.
@@ -1675,7 +1677,7 @@ namespace Doped
                 // The storage rack holds 9 slots. Indices 0 to 2 are offices (one at a time,
                 // tracked by Gamemaster.nextpagesel), 3 to 5 are stackable storage up to 25 each,
                 // and 6 and up are single items.
-                case 19: //Storage rack
+                case state.Property: //Storage rack
                     if (Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = presence;
@@ -1727,18 +1729,18 @@ namespace Doped
 
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     if (player.Ltrig == true)
                     {
-                        gamestate = 11;
+                        gamestate = (int)state.PricespageSelect;
                         player.release();
                     }
                     if (player.Rtrig == true)
                     {
-                        gamestate = 15;
+                        gamestate = (int)state.Nextday;
                         Setup();
                         player.release();
                     }
@@ -1981,7 +1983,7 @@ namespace Doped
                 // For type 0 (browsing from the menus), left and right cycle through the six
                 // modes, 0 to 5. For type 1 (reached from mode select), A starts a new game of the
                 // chosen mode.
-                case 7:
+                case state.Highscore:
                     switch (Hiscoretype)
                     {
                         case 0:
@@ -2012,7 +2014,7 @@ namespace Doped
                         player.release();
                     }
                     break;
-                case 9:
+                case state.Credits:
                     if(Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer] != null)
                     {
                         Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = Microsoft.Xna.Framework.GamerServices.GamerPresenceMode.WatchingCredits;
@@ -2027,11 +2029,11 @@ namespace Doped
                     // X on the credits screen opens the hidden game, but only in the full game.
                     if(player.Xbutton == true && Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode !=true)
                     {
-                        gamestate = 28;
+                        gamestate = (int)state.SecretTitle;
                         Setup();
                     }
                     break;
-                case 20:
+                case state.Milestones:
                     switch (player.sticky)
                     {
                         case "Up":
@@ -2066,10 +2068,10 @@ namespace Doped
                         alpha = 256;
                     }
                     break;
-                // Case 5 is the custom game wizard. Customstep runs 0 mode, 1 number (case 21), 2
-                // police level, 3 starting funds (case 21), 4 news, 5 rent, 6 confirm. The odd
+                // custommenu is the custom game wizard. Customstep runs 0 mode, 1 number (Numberpad),
+                // 2 police level, 3 starting funds (Numberpad), 4 news, 5 rent, 6 confirm. The odd
                 // steps are entered on the number screen, and its confirm adds one to Customstep.
-                case 5:
+                case state.custommenu:
                     //Custom Game setup menu
                     switch (player.sticky)
                     {
@@ -2269,7 +2271,7 @@ namespace Doped
                                 Numberreason = "Select Game Duration";
 
                                 Customstep++;
-                                gamestate = 21;
+                                gamestate = (int)state.Numberpad;
                                 Setup();
                                 player.release();
 
@@ -2287,7 +2289,7 @@ namespace Doped
                                 Numberreason = "Select Goal Limit";
 
                                 Customstep++;
-                                gamestate = 21;
+                                gamestate = (int)state.Numberpad;
                                 Setup();
                                 player.release();
                             }
@@ -2324,7 +2326,7 @@ namespace Doped
                                 Numberreason = "Select Starting Penalty";
 
                                 Customstep++;
-                                gamestate = 21;
+                                gamestate = (int)state.Numberpad;
                                 Setup();
                                 player.release();
                             }
@@ -2364,7 +2366,7 @@ namespace Doped
                                 {
                                     Gamemaster.Cops = false;
                                     Customstep++;
-                                    gamestate = 21;
+                                    gamestate = (int)state.Numberpad;
                                     Setup();
                                     player.release();
                                     
@@ -2376,7 +2378,7 @@ namespace Doped
                                     // level uses 99.
                                     actcop = 1;
                                     Customstep++;
-                                    gamestate = 21;
+                                    gamestate = (int)state.Numberpad;
                                     Setup();
                                     player.release();
                                     
@@ -2386,7 +2388,7 @@ namespace Doped
                                     Gamemaster.Cops = true;
                                     actcop = 5;
                                     Customstep++;
-                                    gamestate = 21;
+                                    gamestate = (int)state.Numberpad;
                                     Setup();
                                     player.release();
                                     
@@ -2396,7 +2398,7 @@ namespace Doped
                                     Gamemaster.Cops = true;
                                     actcop = 9;
                                     Customstep++;
-                                    gamestate = 21;
+                                    gamestate = (int)state.Numberpad;
                                     Setup();
                                     player.release();
                                     
@@ -2406,7 +2408,7 @@ namespace Doped
                                     Gamemaster.Cops = true;
                                     actcop = 99;
                                     Customstep++;
-                                    gamestate = 21;
+                                    gamestate = (int)state.Numberpad;
                                     Setup();
                                     player.release();
                                 }
@@ -2493,7 +2495,7 @@ namespace Doped
 
                                                 }
                                                 storeown[Gamemaster.pagesel] = 1;
-                                                gamestate = 17;
+                                                gamestate = (int)state.newspage;
                                                 Gamemaster.nextpagesel = Gamemaster.pagesel;
                                                 TutorialPopup(3);
                                                 Setup();
@@ -2506,7 +2508,7 @@ namespace Doped
                                             }
                                             if (menuselect == 2)
                                             {
-                                                gamestate = 4;
+                                                gamestate = (int)state.newmenu;
                                                 Setup();
                                                 player.release();
                                             }
@@ -2524,7 +2526,7 @@ namespace Doped
                     {
                         if (Customstep == 0)
                         {
-                            gamestate = 4;
+                            gamestate = (int)state.newmenu;
                             player.release();
                             Setup();
                         }
@@ -2560,10 +2562,10 @@ namespace Doped
 
                     }
                     break;
-                // Case 21 is the number entry for custom setup, with the same digit pad and
+                // Numberpad is the number entry for custom setup, with the same digit pad and
                 // keyboard rules as the trade screen. The result must lie within Numbermin to
                 // Numbermax before it is accepted.
-                case 21: //number selection
+                case state.Numberpad: //number selection
                     switch (player.stickx)
                     {
                         case "Left":
@@ -2615,7 +2617,7 @@ namespace Doped
                             }
                         }
                         
-                        gamestate = 5;
+                        gamestate = (int)state.custommenu;
                         Customstep++;
                         Setup();
                         player.release();
@@ -2657,7 +2659,7 @@ namespace Doped
                                 }
                             }
                             
-                            gamestate = 5;
+                            gamestate = (int)state.custommenu;
                             Customstep++;
                             Setup();
                             player.release();
@@ -2690,7 +2692,7 @@ namespace Doped
                     // number was asked for.
                     if (player.Bbutton == true)
                     {
-                        gamestate = 5;
+                        gamestate = (int)state.custommenu;
                         Customstep--;
                         Setup();
                         player.release();
@@ -2744,10 +2746,10 @@ namespace Doped
                             break;
                     }
                     break;
-                // Case 22 is the jukebox, where the menu index is the track number. Without
+                // AudioPage is the jukebox, where the menu index is the track number. Without
                 // Milestones[10], the last entry (the bonus track) is skipped when moving and the
                 // cursor wraps between 0 and 5.
-                case 22:
+                case state.AudioPage:
                     switch (player.sticky)
                     {
                         case "Up":
@@ -2825,13 +2827,13 @@ namespace Doped
                         cue.Stop(Microsoft.Xna.Framework.Audio.AudioStopOptions.Immediate);
                     }
                     break;
-                case 23: //Enter Player Name
+                case state.Input: //Enter Player Name
                     // The name is accepted at up to 8 characters, then the game goes to the
                     // high-score screen with the name as default text. A longer name, or test
                     // being unset, reruns Setup, which asks again.
                     if (playername != null && playername.Length < 9)
                     {
-                        gamestate = 7;
+                        gamestate = (int)state.Highscore;
                         Setup();
 
                         
@@ -2848,13 +2850,13 @@ namespace Doped
 
                     break;
 
-                case 24:
+                case state.Cops:
                     if (player.Abutton == true)
                     {
                         // A moves on to the next day's screen after news has been fetched and
                         // applied to prices. NewsEffect must follow GetNews so that it applies the
                         // news just picked.
-                        gamestate = 17;
+                        gamestate = (int)state.newspage;
                         Gamemaster.GetNews();
                         NewsEffect();
                         Setup();
@@ -2862,13 +2864,13 @@ namespace Doped
                     if (player.Start == true) //options menu
                     {
                         strtmnu = gamestate;
-                        gamestate = 16;
+                        gamestate = (int)state.StartMenu;
                         Setup();
                         player.release();
                     }
                     break;
                     //load page
-                case 25:
+                case state.SignIn:
                     // test is set by Setup on this page. Once the profile is found, the gamertag
                     // is stored and the game moves on to the save page. Otherwise Setup is rerun
                     // each frame until a profile signs in.
@@ -2878,7 +2880,7 @@ namespace Doped
                         if (gamer != null)
                         {
                             GamerTag = gamer.Gamertag;
-                            gamestate = 26;
+                            gamestate = (int)state.SelectStorage;
                             Setup();
                         }
                         else
@@ -2890,7 +2892,7 @@ namespace Doped
                     else { Setup(); }
                     break;
                     //Save page
-                case 26:
+                case state.SelectStorage:
                     // The player returns to the stored screen only once loading has finished and
                     // the Guide has closed. Until then Setup is retried.
                     if(test == true && Isdone == true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible !=true)
@@ -2901,10 +2903,10 @@ namespace Doped
                     if (test != true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible != true)
                     { Setup(); }
                     break;
-                // Case 27 shows new awards. alpha is reused as the award index 0 to 10. Awards
+                // MileStoneAward shows new awards. alpha is reused as the award index 0 to 10. Awards
                 // already matching the profile are skipped one per frame, and reaching 11 saves
                 // and returns to milereturn.
-                case 27:
+                case state.MileStoneAward:
                     if (alpha == 11)//Settings up Award number
                     {
                         ShoveIt(1);
@@ -2998,8 +3000,8 @@ namespace Doped
 
 
                     break;
-                // Case 6 is help, pages 0 to 7, clamped rather than wrapped.
-                case 6: //HTP menu
+                // howtoplay is help, pages 0 to 7, clamped rather than wrapped.
+                case state.howtoplay: //HTP menu
                     switch (player.stickx)
                     { 
                         case "Left":
