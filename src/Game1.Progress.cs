@@ -169,7 +169,7 @@ namespace Doped
                     SpaceUsed = 0;
                     if(tutdone == true)
                     {
-                        TutorialPopup(3);
+                        TutorialPopup((int)help.Tutorialselect);
                         tutdone = false;
                     }
                     Gamemaster.newspick = 105;
@@ -182,7 +182,7 @@ namespace Doped
             Gamemaster.nextpagesel = Gamemaster.pagesel;
             if(tutdone == true)
             {
-                TutorialPopup(3);
+                TutorialPopup((int)help.Tutorialselect);
                 tutdone = false;
             }
             Setup();
@@ -379,8 +379,8 @@ namespace Doped
         }
 
         /// <summary>
-        /// Storage entry point. 0 loads the personal profile, 1 saves it, 2 loads the public high
-        /// scores, 3 saves them. Any failure sets FAIL and shows a popup naming the prompt for a
+        /// Storage entry point, taking a shovetype: LoadProfile, SaveProfile, LoadPublic or
+        /// SavePublic. Any failure sets FAIL and shows a popup naming the prompt for a
         /// new device. An unknown code opens and leaves the container without reading or writing.
         /// </summary>
         public void ShoveIt(int Shove)
@@ -391,10 +391,10 @@ namespace Doped
                 try
                 {
                     StorageContainer container = Shovebox.OpenContainer("MoonShine");
-                    switch (Shove)
+                    switch ((shovetype)Shove)
                     {
                         // personal load
-                        case 0:
+                        case shovetype.LoadProfile:
                             try
                             {
                                 // The personal file is named from the gamer tag, so each signed-in
@@ -421,7 +421,7 @@ namespace Doped
                             }
                             break;
                         //public load
-                        case 2:
+                        case shovetype.LoadPublic:
                             try
                             {
                                 filepath = Path.Combine(container.Path, "Public.sav");
@@ -432,7 +432,7 @@ namespace Doped
                                 container.Dispose();
                                 // The flat loaded table is unpacked into the 2-D high score arrays
                                 // only on a load that succeeded.
-                                ShovePrep(2);
+                                ShovePrep((int)prep.Load);
                             }
                             catch
                             {
@@ -442,7 +442,7 @@ namespace Doped
                             }
                             break;
                         //personal save
-                        case 1: 
+                        case shovetype.SaveProfile: 
                             try
                             {
                                 filepath = Path.Combine(container.Path, GamerTag + ".sav");
@@ -462,7 +462,7 @@ namespace Doped
                             }
                             break;
                         //public save: 
-                        case 3: 
+                        case shovetype.SavePublic: 
                             try
                             {
                                 filepath = Path.Combine(container.Path, "Public.sav");
@@ -564,8 +564,8 @@ namespace Doped
                     {
                         Hiscoretype = 3;
                     }
-                    ShovePrep(3);
-                    ShoveIt(3);
+                    ShovePrep((int)prep.Save);
+                    ShoveIt((int)shovetype.SavePublic);
                 }
                 // Milestones match on the mode name text set in freshgame. These strings must stay
                 // the same in both places. The comparison direction follows each mode's scoring:
@@ -731,18 +731,18 @@ namespace Doped
 
         /// <summary>
         /// Prepare save package
-        /// 0: First play
-        /// 1: Set default Hi Scores
-        /// 2: Hipscores from data
-        /// 3: Hi Scores to Data
-        /// 4: Game to Save
-        /// 5: From Save
+        /// InitialiseProfile: First play
+        /// InitialisePublic: Set default Hi Scores
+        /// Load: Hipscores from data
+        /// Save: Hi Scores to Data
+        /// Quicksave: Game to Save
+        /// QuickLoad: From Save
         /// </summary>
         public void ShovePrep(int Preptype)
         {
-            switch (Preptype)
+            switch ((prep)Preptype)
             {
-                case 0: //First play
+                case prep.InitialiseProfile: //First play
                     // Indexes 0..10 match the 11-element Milestones array.
                     for (int i = 0; i <= 10; i++)
                     {
@@ -753,7 +753,7 @@ namespace Doped
                 // Names and numbers are filled for slots 0..4 of each mode. Slot 5 and row 5 of
                 // the names get "ZZZ", while slot 5 numbers stay as they were. Rows 2 and 4 go up
                 // because fewer days ranks higher there; the other rows go down.
-                case 1: //default hi scores
+                case prep.InitialisePublic: //default hi scores
                     for (int i = 0; i <= 5; i++)
                     {
                         for (int j = 0; j <= 5; j++)
@@ -803,7 +803,7 @@ namespace Doped
                         }
                     }
                     break;
-                case 2: //load hi scores
+                case prep.Load: //load hi scores
                     for (int j = 0; j <= 5; j++)
                     {
                         for (int i = 0; i <= 5; i++)
@@ -813,7 +813,7 @@ namespace Doped
                         }
                     }
                     break;
-                case 3: //save hi scores
+                case prep.Save: //save hi scores
                     for (int j = 0; j <= 5; j++)
                     {
                         for (int i = 0; i <= 5; i++)
@@ -823,7 +823,7 @@ namespace Doped
                         }
                     }
                     break;
-                case 4: // Game To save
+                case prep.Quicksave: // Game To save
                     // Cash and owned amounts are cast to int for the save, so values outside int
                     // range wrap.
                     ShoveProfile.cash = (int)cash;
@@ -877,7 +877,7 @@ namespace Doped
                         ShoveProfile.surviveamt = Gamemaster.surviveamt;
                         ShoveProfile.Swing = Gamemaster.Swing;
                     break;
-                case 5: //From Save
+                case prep.QuickLoad: //From Save
                     cash = ShoveProfile.cash;
                     // Loading a quick save clears its flag, so the same save cannot be resumed
                     // twice. The profile still has to be written out for this to last.
@@ -946,13 +946,13 @@ namespace Doped
                         // The container is disposed before ShoveIt opens its own. This keeps two
                         // containers from being open on the device at once.
                         container.Dispose();
-                        ShoveIt(0);
+                        ShoveIt((int)shovetype.LoadProfile);
                     }
                     else  //new personal data
                     {
                         container.Dispose();
-                        ShovePrep(0);
-                        ShoveIt(1);
+                        ShovePrep((int)prep.InitialiseProfile);
+                        ShoveIt((int)shovetype.SaveProfile);
                     }
                     // It is reopened because the container above was disposed before the personal
                     // load.
@@ -961,13 +961,13 @@ namespace Doped
                     if (File.Exists(filepath)) //Load public
                     {
                         container.Dispose();
-                        ShoveIt(2);
+                        ShoveIt((int)shovetype.LoadPublic);
                     }
                     else
                     {
                         container.Dispose();
-                        ShovePrep(1);
-                        ShoveIt(3);
+                        ShovePrep((int)prep.InitialisePublic);
+                        ShoveIt((int)shovetype.SavePublic);
                     }
                 }
                 catch

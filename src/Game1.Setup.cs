@@ -123,7 +123,7 @@ namespace Doped
                 case state.pricespagedodgy: // STOCK SUMMARY
                     // Each tutorial popup shows once. The flag is cleared here so coming back to
                     // the screen does not show it again.
-                    if(Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
+                    if(Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
                     auxsprite[14].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
@@ -167,7 +167,7 @@ namespace Doped
                     break;  
 
                 case state.Pricespagemed: // stock bought
-                    if (Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
+                    if (Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
                     auxsprite[15].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
@@ -205,7 +205,7 @@ namespace Doped
                     break;
 
                 case state.Pricespagegood: // stock sold
-                    if (Tutorial[0] == true) { TutorialPopup(5); Tutorial[0] = false; }
+                    if (Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
                     auxsprite[18].intial(0.05f, 0.05f, 0f, 0f, 0f, 0f, 0.9f, 1f); // back
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
@@ -247,7 +247,7 @@ namespace Doped
                     break;
 
                 case state.Stockpage: // Transfer Setup
-                    if (Tutorial[1] == true) { TutorialPopup(7); Tutorial[1] = false; }
+                    if (Tutorial[(int)tutor.Stock] == true) { TutorialPopup((int)help.Stock1); Tutorial[(int)tutor.Stock] = false; }
                     auxsprite[8].intial(0.06f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
                     auxsprite[3].intial(-0.5f, -0.5f, 0f, 0f, 0f, 0f, 3f, 3f); // boring
@@ -288,7 +288,7 @@ namespace Doped
                     break;
 
                 case state.transaction: // number input for transfer
-                    if (Tutorial[2] == true) { TutorialPopup(9); Tutorial[2] = false; }
+                    if (Tutorial[(int)tutor.Trans] == true) { TutorialPopup((int)help.Trans1); Tutorial[(int)tutor.Trans] = false; }
                     auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
                     // Uses SpaceMax and SpaceUsed as the stock screens last left them. Free space
@@ -354,7 +354,7 @@ namespace Doped
                     break;
 
                 case state.Nextday: // Day Done
-                    if (Tutorial[4] == true) { TutorialPopup(15); Tutorial[4] = false; }
+                    if (Tutorial[(int)tutor.EndDay] == true) { TutorialPopup((int)help.Endday); Tutorial[(int)tutor.EndDay] = false; }
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
 
                     switch (Gamemaster.pagesel)
@@ -507,7 +507,7 @@ namespace Doped
                     break;
 
                 case state.Property: // MENU
-                    if(Tutorial[3] == true) { TutorialPopup(11); Tutorial[3] = false; }
+                    if(Tutorial[(int)tutor.Prop] == true) { TutorialPopup((int)help.Prop1); Tutorial[(int)tutor.Prop] = false; }
                     auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
                     auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
                     // The three goods entries only appear when cops are on and actcop is tracked.
@@ -606,7 +606,7 @@ namespace Doped
                     break;
 
                 case state.Numberpad: // custom menu number entry
-                    if (Tutorial[2] == true) { TutorialPopup(9); Tutorial[2] = false; }
+                    if (Tutorial[(int)tutor.Trans] == true) { TutorialPopup((int)help.Trans1); Tutorial[(int)tutor.Trans] = false; }
                     auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
                     menuselect = 11; // max

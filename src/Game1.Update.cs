@@ -89,35 +89,35 @@ namespace Doped
        
             // Back opens the help page for the current screen, but only when no tutorial is
             // already up. The page numbers match the tutorial chains handled at the end of this
-            // method. The three office stock lists share page 5.
+            // method. The three office stock lists share Main1.
             if (Microsoft.Xna.Framework.Input.GamePad.GetState(ControllingPlayer).Buttons.Back == Microsoft.Xna.Framework.Input.ButtonState.Pressed && Tutcontrol.active != true)
             {
    
                 switch ((state)gamestate)
                 {
                     case state.newspage:
-                        TutorialPopup(4);
+                        TutorialPopup((int)help.News);
                         break;
                     case state.Stockpage:
-                        TutorialPopup(7);
+                        TutorialPopup((int)help.Stock1);
                         break;
                     case state.transaction:
-                        TutorialPopup(9);
+                        TutorialPopup((int)help.Trans1);
                         break;
                     case state.Property:
-                        TutorialPopup(11);
+                        TutorialPopup((int)help.Prop1);
                         break;
                     case state.pricespagedodgy:
-                        TutorialPopup(5);
+                        TutorialPopup((int)help.Main1);
                         break;
                     case state.Pricespagegood:
-                        TutorialPopup(5);
+                        TutorialPopup((int)help.Main1);
                         break;
                     case state.Pricespagemed:
-                        TutorialPopup(5);
+                        TutorialPopup((int)help.Main1);
                         break;
                     case state.Nextday:
-                        TutorialPopup(15);
+                        TutorialPopup((int)help.Endday);
                         break;
                 }
                
@@ -304,7 +304,7 @@ namespace Doped
                     if(player.Xbutton == true && Secretplayer ==true)
                     {
                         player.release();
-                        TutorialPopup(0);
+                        TutorialPopup((int)help.Thanks1);
                     }
                     // This check must come before the next one. B on the second page sets
                     // Secretplayer true, and the following test would then also fire in the same
@@ -454,7 +454,7 @@ namespace Doped
                     if (player.Ybutton == true && ShoveProfile.QuickSaveExists == true && Shovebox.IsConnected == true)
                     {
                         defaults();
-                        ShovePrep(5);
+                        ShovePrep((int)prep.QuickLoad);
                         gamestate = (int)state.newspage;
                         Setup();
                     }
@@ -1184,8 +1184,8 @@ namespace Doped
                                 // the second message without trying the device again.
                                 if (Shovebox.IsConnected && QuickTest == true)
                                 {
-                                    ShovePrep(4);
-                                    ShoveIt(1);
+                                    ShovePrep((int)prep.Quicksave);
+                                    ShoveIt((int)shovetype.SaveProfile);
                                     // The player returns to the main menu only after a successful
                                     // save. On failure they stay here so the device prompt at the
                                     // top of Update can be used.
@@ -2497,7 +2497,7 @@ namespace Doped
                                                 storeown[Gamemaster.pagesel] = 1;
                                                 gamestate = (int)state.newspage;
                                                 Gamemaster.nextpagesel = Gamemaster.pagesel;
-                                                TutorialPopup(3);
+                                                TutorialPopup((int)help.Tutorialselect);
                                                 Setup();
                                             }
                                             if (menuselect == 1)
@@ -2909,14 +2909,14 @@ namespace Doped
                 case state.MileStoneAward:
                     if (alpha == 11)//Settings up Award number
                     {
-                        ShoveIt(1);
+                        ShoveIt((int)shovetype.SaveProfile);
                         alpha = 0;
                         gamestate = milereturn;
                         // trialmilestone is set when any award is accepted. In trial mode a help
                         // page then explains that awards are kept only in the full game.
                         if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode ==true && trialmilestone)
                         {
-                            TutorialPopup(16);
+                            TutorialPopup((int)help.MileStoneAlert);
                             trialmilestone = false;
                         }//Trial Mode Showing Award.
 
@@ -3094,9 +3094,9 @@ namespace Doped
                 }
                 if(Tutcontrol.Abutton ==true)
                 {
-                    // A on tutorial page 3, shown when a new game starts, closes it and turns the
+                    // A on Tutorialselect, shown when a new game starts, closes it and turns the
                     // tutorial on; B closes it without. The other pages close with B.
-                    if(tutshow == 3)//Fib to continue tut
+                    if(tutshow == (int)help.Tutorialselect)//Fib to continue tut
                     {
                         for (int i = 0; i <= 4; i++) { Tutorial[i] = true; }
                         player.active = true;
@@ -3107,51 +3107,52 @@ namespace Doped
                     }
                     
                 }
-                // The triggers page through linked tutorial chains: 0 to 2, 5 to 6, 7 to 8, 9 to
-                // 10, and 11 to 14. Pages outside these chains do not move.
+                // The triggers page through linked tutorial chains: Thanks1 to Thanks3, Main1 to
+                // Main2, Stock1 to Stock2, Trans1 to Trans2, and Prop1 to Prop4. Pages outside
+                // these chains do not move.
                 if (Tutcontrol.Rtrig == true)
                 {
-                    switch (tutshow)
+                    switch ((help)tutshow)
                     {
-                        case 0:
-                            Tutcontrol.release();TutorialPopup(1);break;
-                        case 1:
-                            Tutcontrol.release(); TutorialPopup(2); break;
-                        case 5:
-                            Tutcontrol.release(); TutorialPopup(6); break;
-                        case 7:
-                            Tutcontrol.release(); TutorialPopup(8); break;
-                        case 9:
-                            Tutcontrol.release(); TutorialPopup(10); break;
-                        case 11:
-                            Tutcontrol.release(); TutorialPopup(12); break;
-                        case 12:
-                            Tutcontrol.release(); TutorialPopup(13); break;
-                        case 13:
-                            Tutcontrol.release(); TutorialPopup(14); break;
+                        case help.Thanks1:
+                            Tutcontrol.release();TutorialPopup((int)help.Thanks2);break;
+                        case help.Thanks2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Thanks3); break;
+                        case help.Main1:
+                            Tutcontrol.release(); TutorialPopup((int)help.Main2); break;
+                        case help.Stock1:
+                            Tutcontrol.release(); TutorialPopup((int)help.Stock2); break;
+                        case help.Trans1:
+                            Tutcontrol.release(); TutorialPopup((int)help.Trans2); break;
+                        case help.Prop1:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop2); break;
+                        case help.Prop2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop3); break;
+                        case help.Prop3:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop4); break;
                     }
                     
                 }
                 if(Tutcontrol.Ltrig ==true)
                 {
-                    switch (tutshow)
+                    switch ((help)tutshow)
                     {
-                        case 1:
-                            Tutcontrol.release(); TutorialPopup(0); break;
-                        case 2:
-                            Tutcontrol.release(); TutorialPopup(1); break;
-                        case 6:
-                            Tutcontrol.release(); TutorialPopup(5); break;
-                        case 8:
-                            Tutcontrol.release(); TutorialPopup(7); break;
-                        case 10:
-                            Tutcontrol.release(); TutorialPopup(9); break;
-                        case 12:
-                            Tutcontrol.release(); TutorialPopup(11); break;
-                        case 13:
-                            Tutcontrol.release(); TutorialPopup(12); break;
-                        case 14:
-                            Tutcontrol.release(); TutorialPopup(13); break;
+                        case help.Thanks2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Thanks1); break;
+                        case help.Thanks3:
+                            Tutcontrol.release(); TutorialPopup((int)help.Thanks2); break;
+                        case help.Main2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Main1); break;
+                        case help.Stock2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Stock1); break;
+                        case help.Trans2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Trans1); break;
+                        case help.Prop2:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop1); break;
+                        case help.Prop3:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop2); break;
+                        case help.Prop4:
+                            Tutcontrol.release(); TutorialPopup((int)help.Prop3); break;
                     }
                 }
             }
