@@ -646,22 +646,22 @@ namespace Doped
                     break;
 
                 case state.Input: // popup name
-                    // test records whether the on-screen keyboard opened. GetText receives the
-                    // result later, so playername stays null until then. The Guide can only show
-                    // one dialog at a time, so nothing is attempted while it is visible.
+                    // guideshown records whether the on-screen keyboard opened. GetText receives
+                    // the result later, so playername stays null until then. The Guide can only
+                    // show one dialog at a time, so nothing is attempted while it is visible.
                     playername = null;
-                    test = false;
+                    guideshown = false;
                     if (Guide.IsVisible == false)
                     {
                         try
                         {
                             // always pass a custom state object that will be passed to callback at the end
                             Guide.BeginShowKeyboardInput(ControllingPlayer, "Please Enter Your Name", "Enter a name for the highscore list. 8 Letters Maximum", defaulttext, new AsyncCallback(GetText), "dontcare");
-                            test = true;
+                            guideshown = true;
                         }
                         catch
                         {
-                            test = false;
+                            guideshown = false;
                         }
                     }
                     break;
@@ -735,29 +735,29 @@ namespace Doped
                     break;
 
                 case state.SignIn: // cloudupdate
-                    test = false;
-                    if (Gamer.SignedInGamers[ControllingPlayer] != null) { test = true; }
+                    guideshown = false;
+                    if (Gamer.SignedInGamers[ControllingPlayer] != null) { guideshown = true; }
                     else
                     {
                         // The sign-in prompt is only shown when no profile is signed in and the
-                        // Guide is free. test reports whether it opened.
+                        // Guide is free. guideshown reports whether it opened.
                         if (Guide.IsVisible == false && Gamer.SignedInGamers[ControllingPlayer] == null)
                         {
                             try
                             {
                                 Guide.ShowSignIn(1, false);
-                                test = true;
+                                guideshown = true;
                             }
                             catch
                             {
-                                test = false;
+                                guideshown = false;
                             }
                         }
                     }
                     break;
 
                 case state.SelectStorage: // cloudtest
-                    test = false;
+                    guideshown = false;
                     Isdone = false;
                     // POPstep has just been set to 0 at the top of Setup, so this reset has no
                     // effect on the check below.
@@ -768,11 +768,11 @@ namespace Doped
                         {
                             // always pass a custom state object that will be passed to callback at the end
                             Guide.BeginShowStorageDeviceSelector(new AsyncCallback(Getstore), "WhoCares");
-                            test = true;
+                            guideshown = true;
                         }
                         catch
                         {
-                            test = false;
+                            guideshown = false;
                         }
                     }
                     break;

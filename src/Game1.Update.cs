@@ -2829,8 +2829,8 @@ namespace Doped
                     break;
                 case state.Input: //Enter Player Name
                     // The name is accepted at up to 8 characters, then the game goes to the
-                    // high-score screen with the name as default text. A longer name, or test
-                    // being unset, reruns Setup, which asks again.
+                    // high-score screen with the name as default text. A longer name, or
+                    // guideshown being unset, reruns Setup, which asks again.
                     if (playername != null && playername.Length < 9)
                     {
                         gamestate = (int)state.Highscore;
@@ -2845,7 +2845,7 @@ namespace Doped
                     {
                         Setup();
                     }
-                    if (test != true)
+                    if (guideshown != true)
                     {Setup();}
 
                     break;
@@ -2871,10 +2871,10 @@ namespace Doped
                     break;
                     //load page
                 case state.SignIn:
-                    // test is set by Setup on this page. Once the profile is found, the gamertag
-                    // is stored and the game moves on to the save page. Otherwise Setup is rerun
-                    // each frame until a profile signs in.
-                    if (test == true)
+                    // guideshown is set by Setup on this page. Once the profile is found, the
+                    // gamertag is stored and the game moves on to the save page. Otherwise Setup
+                    // is rerun each frame until a profile signs in.
+                    if (guideshown == true)
                     {
                         Microsoft.Xna.Framework.GamerServices.SignedInGamer gamer = Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ControllingPlayer];
                         if (gamer != null)
@@ -2885,7 +2885,7 @@ namespace Doped
                         }
                         else
                         {
-                            test = false;
+                            guideshown = false;
                             Setup();
                         }
                     }
@@ -2895,12 +2895,12 @@ namespace Doped
                 case state.SelectStorage:
                     // The player returns to the stored screen only once loading has finished and
                     // the Guide has closed. Until then Setup is retried.
-                    if(test == true && Isdone == true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible !=true)
+                    if(guideshown == true && Isdone == true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible !=true)
                     {
                         gamestate = Prosavereturn;
                         Setup();
                     }
-                    if (test != true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible != true)
+                    if (guideshown != true && Microsoft.Xna.Framework.GamerServices.Guide.IsVisible != true)
                     { Setup(); }
                     break;
                 // MileStoneAward shows new awards. alpha is reused as the award index 0 to 10. Awards

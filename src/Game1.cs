@@ -21,7 +21,7 @@ namespace Doped
         // Scribble text
         public string scribble;
 
-        Texture2D MZTOM;
+        Texture2D boxart;
 
         public int pausetimer;
         public int menuselect;
@@ -122,7 +122,7 @@ namespace Doped
 
         public int hiscoreshow = 0;
 
-        bool test = false;
+        bool guideshown = false;
         int[] lastmenu = new int[2];
 
         Random randomizer = new Random();
@@ -328,7 +328,7 @@ namespace Doped
             ads[12].picture = Content.Load<Texture2D>("Ads\\Typewriter");
 
             // This path uses forward slashes, unlike the backslashes used for every other asset.
-            MZTOM = Content.Load<Texture2D>("Ads//BoxArtTemp");
+            boxart = Content.Load<Texture2D>("Ads//BoxArtTemp");
 
             // Sounds
             audioEngine = new AudioEngine(@"Content/MoonShine.xgs");
