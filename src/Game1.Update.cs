@@ -215,7 +215,7 @@ namespace Doped
                     if (player.Abutton == true)
                     {
                             // With coins left, A asks for confirmation of the take. With none
-                            // left, A ends the round and returns to the mode screen (28).
+                            // left, A ends the round and returns to the mode screen (SecretTitle).
                             if (Secretremain > 0)
                             {
                                 player.release();
@@ -293,7 +293,7 @@ namespace Doped
                     }
                     break;
                 // SecretTitle is the mode screen of the hidden game. With Secretplayer true, A moves
-                // on, X shows help, and B leaves for credits (9). With Secretplayer false, A
+                // on, X shows help, and B leaves for credits (Credits). With Secretplayer false, A
                 // starts two-player, X starts against HALBERT, and B goes back.
                 case state.SecretTitle:
                     if(player.Abutton ==true && Secretplayer == true)
@@ -406,8 +406,8 @@ namespace Doped
                         {
                             NeedLoad = true;//used in Profile Load screen to try to load the profile
                             ControllingPlayer = temp; //set controller to one pressed
-                            // The profile-load page (25) then goes on to the save page (26), which
-                            // returns to Prosavereturn = 3, the main menu.
+                            // The profile-load page (SignIn) then goes on to the save page
+                            // (SelectStorage), which returns to Prosavereturn, the main menu.
                             Prosavereturn = (int)state.mainmenu;
                             gamestate = (int)state.SignIn;
                             Setup();
@@ -488,8 +488,8 @@ namespace Doped
                         }
                     }
                     // The item order differs in trial mode. There, item 3 is credits and item 4
-                    // the purchase screen (18). In the full game, item 3 is 20 and item 4 is
-                    // credits.
+                    // the purchase screen (splashpage). In the full game, item 3 is Milestones and
+                    // item 4 is credits.
                     if (player.Abutton == true)
                     {
                         if(Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode ==true)
@@ -1072,7 +1072,7 @@ namespace Doped
                     }
                     if (player.Bbutton == true)
                     {
-                        // Going back through the dispatcher (11) returns to whichever office
+                        // Going back through the dispatcher (PricespageSelect) returns to whichever office
                         // screen the player owns.
                         gamestate = (int)state.PricespageSelect;
                         player.release();
