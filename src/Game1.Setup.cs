@@ -40,25 +40,25 @@ namespace Doped
                 case state.intro: // SPLASH SCREEN 1
                     alpha = 256;
                     SaveSetup();
-                    auxsprite[0].intial(0f, 0.2f, 0f, -0.2f, 0f, 24f, 1f, 1f); // blue
-                    auxsprite[1].intial(0f, 0.3f, 0f, 1f, 0f, 42f, 1f, 0.7f); // paper
+                    auxsprite[(int)pic.moon].intial(0f, 0.2f, 0f, -0.2f, 0f, 24f, 1f, 1f); // blue
+                    auxsprite[(int)pic.shack].intial(0f, 0.3f, 0f, 1f, 0f, 42f, 1f, 0.7f); // paper
                     pausetimer = 410;
                     menuselect = 0; // none
                     break;
 
                 case state.intro2: // SPLASH SCREEN 2
-                    auxsprite[2].intial(0.08f, 1.1f, 0.08f, 0.55f, 0f, 110f, 0.8f, 0.4f); // dped
-                    auxsprite[11].intial(0.255f, 0.855f, 0f, 0f, 0f, 0f, 0.045f, 0.06f); // license
-                    auxsprite[35].intial(0.57f, 0.62f, 0f, 0f, 0f, 0f, 0.12f, 0.15f); // logo
+                    auxsprite[(int)pic.Titlelogo].intial(0.08f, 1.1f, 0.08f, 0.55f, 0f, 110f, 0.8f, 0.4f); // dped
+                    auxsprite[(int)pic.Abutton].intial(0.255f, 0.855f, 0f, 0f, 0f, 0f, 0.045f, 0.06f); // license
+                    auxsprite[(int)pic.extended].intial(0.57f, 0.62f, 0f, 0f, 0f, 0f, 0.12f, 0.15f); // logo
                     break;
                 case state.mainmenu: // MAIN MENU
                     // Where a presence call like this appears, it is skipped when no profile is
                     // signed in on ControllingPlayer.
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.SurvivalMode; }
                     if (NeedLoad) { runtest(); NeedLoad = false; }
-                    auxsprite[4].intial(-0.05f, -0.1f, 0f, 0f, 0f, 0f, 1.1f, 0.8f); // wood
-                    auxsprite[2].intial(-0.2f, 0.3f, -0.2f, 0.3f, 0f, 0f, 1.8f, 0.9f); // mobster
-                    auxsprite[3].intial(0.55f, 0.5f, 0.55f, 0.5f, 0f, 0f, 0.5f, 0.7f); // paper
+                    auxsprite[(int)pic.Prohibition].intial(-0.05f, -0.1f, 0f, 0f, 0f, 0f, 1.1f, 0.8f); // wood
+                    auxsprite[(int)pic.Titlelogo].intial(-0.2f, 0.3f, -0.2f, 0.3f, 0f, 0f, 1.8f, 0.9f); // mobster
+                    auxsprite[(int)pic.Barrels].intial(0.55f, 0.5f, 0.55f, 0.5f, 0f, 0f, 0.5f, 0.7f); // paper
                     if (Guide.IsTrialMode == true)
                         {
                             // The trial menu swaps Milestones for Purchase Game, so the same index
@@ -89,7 +89,7 @@ namespace Doped
                     break;
                 case state.newmenu: // SELECTMODE 
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.SurvivalMode; }
-                    auxsprite[3].intial(0.55f, 0.5f, 0.55f, 0.5f, 0f, 0f, 0.5f, 0.7f); // paper
+                    auxsprite[(int)pic.Barrels].intial(0.55f, 0.5f, 0.55f, 0.5f, 0f, 0f, 0.5f, 0.7f); // paper
                     if (Guide.IsTrialMode == false)
                     {
                         menuselect = 0;
@@ -106,8 +106,8 @@ namespace Doped
                     // the same in trial and full play.
                     if (Guide.IsTrialMode == true)
                     {
-                        auxsprite[35].intial(0.4f, 0.77f, 0f, 0f, 0f, 0f, 0.12f, 0.15f); // logo
-                        auxsprite[36].intial(0.25f, 0.775f, 0f, 0f, 0f, 0f, 0.15f, 0.1f); // purchase
+                        auxsprite[(int)pic.extended].intial(0.4f, 0.77f, 0f, 0f, 0f, 0f, 0.12f, 0.15f); // logo
+                        auxsprite[(int)pic.ArrowLeft].intial(0.25f, 0.775f, 0f, 0f, 0f, 0f, 0.15f, 0.1f); // purchase
 
                         menuselect = 0;
                         menunumber = 6;
@@ -124,9 +124,9 @@ namespace Doped
                     // Each tutorial popup shows once. The flag is cleared here so coming back to
                     // the screen does not show it again.
                     if(Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
-                    auxsprite[14].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
-                    auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
-                    auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.CrapBack].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
 
                     menuselect = stocktrack;
                     menunumber = 6;
@@ -168,9 +168,9 @@ namespace Doped
 
                 case state.Pricespagemed: // stock bought
                     if (Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
-                    auxsprite[15].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
-                    auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
-                    auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.OkBack].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
 
                     menuselect = stocktrack;
                     menunumber = 6;
@@ -206,9 +206,9 @@ namespace Doped
 
                 case state.Pricespagegood: // stock sold
                     if (Tutorial[(int)tutor.Main] == true) { TutorialPopup((int)help.Main1); Tutorial[(int)tutor.Main] = false; }
-                    auxsprite[18].intial(0.05f, 0.05f, 0f, 0f, 0f, 0f, 0.9f, 1f); // back
-                    auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
-                    auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.CleanPage].intial(0.05f, 0.05f, 0f, 0f, 0f, 0f, 0.9f, 1f); // back
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
 
                     menuselect = stocktrack;
                     menunumber = 6;
@@ -248,9 +248,9 @@ namespace Doped
 
                 case state.Stockpage: // Transfer Setup
                     if (Tutorial[(int)tutor.Stock] == true) { TutorialPopup((int)help.Stock1); Tutorial[(int)tutor.Stock] = false; }
-                    auxsprite[8].intial(0.06f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
-                    auxsprite[9].intial(0.75f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
-                    auxsprite[3].intial(-0.5f, -0.5f, 0f, 0f, 0f, 0f, 3f, 3f); // boring
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.07f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.Barrels].intial(-0.5f, -0.5f, 0f, 0f, 0f, 0f, 3f, 3f); // boring
                     menuselect = 0; // cash
                     menunumber = 1;
                     break;
@@ -289,7 +289,7 @@ namespace Doped
 
                 case state.transaction: // number input for transfer
                     if (Tutorial[(int)tutor.Trans] == true) { TutorialPopup((int)help.Trans1); Tutorial[(int)tutor.Trans] = false; }
-                    auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.WoodBench].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
                     // Uses SpaceMax and SpaceUsed as the stock screens last left them. Free space
                     // is only current if one of those screens ran before this one.
@@ -335,18 +335,18 @@ namespace Doped
                     break;
 
                 case state.newspage: // New Days News
-                    auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
-                    auxsprite[16].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
-                    auxsprite[17].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.WoodBench].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.leather].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.marble].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
                     switch (Gamemaster.pagesel)
                     {
-                        case 0: auxsprite[14].intial(0.44f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
-                        case 1: auxsprite[18].intial(0.54f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
-                        case 2: auxsprite[18].intial(0.64f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
+                        case 0: auxsprite[(int)pic.CrapBack].intial(0.44f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
+                        case 1: auxsprite[(int)pic.CleanPage].intial(0.54f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
+                        case 2: auxsprite[(int)pic.CleanPage].intial(0.64f, 0.2f, 0f, 0f, 0f, 0f, 0.5f, 0.5f); break; // headline
                     }
 
-                    auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
                     newsdraw.intial(0.04f, 0.02f, 0f, 0f, 0f, 0f, 0.65f, 0.91f); // newspaper
                     // newspick must be a valid index into newspic. GetNews sets it before this
                     // screen is built.
@@ -355,13 +355,13 @@ namespace Doped
 
                 case state.Nextday: // Day Done
                     if (Tutorial[(int)tutor.EndDay] == true) { TutorialPopup((int)help.Endday); Tutorial[(int)tutor.EndDay] = false; }
-                    auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
 
                     switch (Gamemaster.pagesel)
                     {
-                        case 0: auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
-                        case 1: auxsprite[16].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
-                        case 2: auxsprite[17].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
+                        case 0: auxsprite[(int)pic.WoodBench].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
+                        case 1: auxsprite[(int)pic.leather].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
+                        case 2: auxsprite[(int)pic.marble].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); break;
                     }
 
                     prevent = false;
@@ -495,11 +495,11 @@ namespace Doped
                     break;
                 case state.splashpage: // ads
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WastingTime; }
-                    ads[0].intial(0.64f, 0f, 0f, 0f, 0f, 0f, 0.31f, 0.61f);
-                    ads[4].intial(0.04f, 0.04f, 0f, 0f, 0f, 0f, 0.6f, 0.7f);
-                    ads[1].intial(0f, 0.74f, 0f, 0f, 0f, 0f, 0.64f, 0.22f);
-                    ads[3].intial(0.63f, 0.6f, 0f, 0f, 0f, 0f, 0.31f, 0.35f);
-                    auxsprite[12].intial(0.582f, 0.67f, 0f, 0f, 0f, 0f, 0.045f, 0.06f); // MULTI-MEDIA
+                    ads[(int)adnam.Guns].intial(0.64f, 0f, 0f, 0f, 0f, 0f, 0.31f, 0.61f);
+                    ads[(int)adnam.RBG].intial(0.04f, 0.04f, 0f, 0f, 0f, 0f, 0.6f, 0.7f);
+                    ads[(int)adnam.Kondons].intial(0f, 0.74f, 0f, 0f, 0f, 0f, 0.64f, 0.22f);
+                    ads[(int)adnam.Toothsoap].intial(0.63f, 0.6f, 0f, 0f, 0f, 0f, 0.31f, 0.35f);
+                    auxsprite[(int)pic.Bbutton].intial(0.582f, 0.67f, 0f, 0f, 0f, 0f, 0.045f, 0.06f); // MULTI-MEDIA
                     // splashtext and pausetimer restart the ads screen's timing from the
                     // beginning.
                     splashtext = 7;
@@ -508,8 +508,8 @@ namespace Doped
 
                 case state.Property: // MENU
                     if(Tutorial[(int)tutor.Prop] == true) { TutorialPopup((int)help.Prop1); Tutorial[(int)tutor.Prop] = false; }
-                    auxsprite[8].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
-                    auxsprite[9].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
+                    auxsprite[(int)pic.Keyriptrigger].intial(0.06f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // select
+                    auxsprite[(int)pic.KeyripTriggerRev].intial(0.75f, 0.05f, 0f, 0f, 0f, 0f, 0.2f, 0.1f); // return
                     // The three goods entries only appear when cops are on and actcop is tracked.
                     // Otherwise the menu ends at Warehouse.
                     if (Gamemaster.Cops == true && actcop < 99) { menunumber = 8; }
@@ -561,7 +561,7 @@ namespace Doped
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WaitingInLobby; }
                     Caption[0] = "";
                     Caption[1] = "";
-                    auxsprite[22].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // lights
+                    auxsprite[(int)pic.Canvas].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // lights
                     // Only these steps reset the menu. Steps 1 and 3 have no case here and keep
                     // the previous options.
                     switch (Customstep)
@@ -607,7 +607,7 @@ namespace Doped
 
                 case state.Numberpad: // custom menu number entry
                     if (Tutorial[(int)tutor.Trans] == true) { TutorialPopup((int)help.Trans1); Tutorial[(int)tutor.Trans] = false; }
-                    auxsprite[13].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
+                    auxsprite[(int)pic.WoodBench].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // back
 
                     menuselect = 11; // max
                     menunumber = 12;
@@ -629,7 +629,7 @@ namespace Doped
                     break;
                 case state.AudioPage: // Music Menu
                     if (Gamer.SignedInGamers[ControllingPlayer] != null) { Gamer.SignedInGamers[ControllingPlayer].Presence.PresenceMode = GamerPresenceMode.WaitingForPlayers; }
-                    auxsprite[22].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // lights
+                    auxsprite[(int)pic.Canvas].intial(0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f); // lights
                     // A TrackNumber of 99 means no saved track, so the highlight falls back to the
                     // first entry.
                     if (TrackNumber != 99) { menuselect = TrackNumber; }

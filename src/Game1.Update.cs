@@ -345,8 +345,8 @@ namespace Doped
                     //timer to show animation
                     if (pausetimer == 0)
                     {
-                        auxsprite[0].update(); //Moving
-                        auxsprite[1].update(); // Text Appears
+                        auxsprite[(int)pic.moon].update(); //Moving
+                        auxsprite[(int)pic.shack].update(); // Text Appears
                         // menuselect is only used here as a running frame count. Setup for the
                         // next screen is expected to reset it.
                         menuselect++;
@@ -360,8 +360,8 @@ namespace Doped
 
                                 gamestate = (int)state.intro2; //go to next screen prep
                                 pausetimer = 0;
-                                auxsprite[0].intial(0f, -0.2f, 0f, -0.2f, 0f, 0f, 1f, 1f);//stop moving fast
-                                auxsprite[1].live = false;
+                                auxsprite[(int)pic.moon].intial(0f, -0.2f, 0f, -0.2f, 0f, 0f, 1f, 1f);//stop moving fast
+                                auxsprite[(int)pic.shack].live = false;
                                 Setup();
                                 break;
                             }
@@ -373,7 +373,7 @@ namespace Doped
                         pausetimer = pausetimer - 1;
                     }
                     //after animation is finished//don't wait for button press
-                    if (auxsprite[0].position.Y == auxsprite[0].moveto.Y)
+                    if (auxsprite[(int)pic.moon].position.Y == auxsprite[(int)pic.moon].moveto.Y)
                     {
                         gamestate = (int)state.intro2;
                         Setup();
@@ -383,17 +383,17 @@ namespace Doped
 
                     // The logo drops until it reaches its target Y (screen Y grows downward). Then
                     // normal input is enabled for the "press button" screen.
-                    if (auxsprite[2].position.Y > auxsprite[2].moveto.Y)
+                    if (auxsprite[(int)pic.Titlelogo].position.Y > auxsprite[(int)pic.Titlelogo].moveto.Y)
                     {//drop logo
 
 
-                        auxsprite[2].update();
+                        auxsprite[(int)pic.Titlelogo].update();
                     }
                     else
                     {
                         gamestate = (int)state.introwait;
                         player.active = true;//allow normal input again //"Press Button to Start" appears
-                        auxsprite[1].live = false;//remove text
+                        auxsprite[(int)pic.shack].live = false;//remove text
                     }
                     break;
 
@@ -804,25 +804,25 @@ namespace Doped
                     { 
                         //cursor for here
                         case 0:
-                            auxsprite[5].intial(0.35f, 0.41f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.41f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 1:
-                            auxsprite[5].intial(0.35f, 0.46f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.46f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 2:
-                            auxsprite[5].intial(0.35f, 0.51f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.51f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 3:
-                            auxsprite[5].intial(0.35f, 0.56f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.56f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 4:
-                            auxsprite[5].intial(0.35f, 0.605f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.605f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 5:
-                            auxsprite[5].intial(0.35f, 0.65f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.65f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 6:
-                            auxsprite[5].intial(0.35f, 0.7f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.35f, 0.7f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                     }
                     // The highlighted row is copied to stocktrack every frame, not just on A, so
@@ -888,25 +888,25 @@ namespace Doped
                     { 
                         //cursor for here
                         case 0:
-                            auxsprite[5].intial(0.375f, 0.41f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.41f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 1:
-                            auxsprite[5].intial(0.375f, 0.46f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.46f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 2:
-                            auxsprite[5].intial(0.375f, 0.51f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.51f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 3:
-                            auxsprite[5].intial(0.375f, 0.56f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.56f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 4:
-                            auxsprite[5].intial(0.375f, 0.605f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.605f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 5:
-                            auxsprite[5].intial(0.375f, 0.65f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.65f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 6:
-                            auxsprite[5].intial(0.375f, 0.7f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.375f, 0.7f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                     }
                     stocktrack = menuselect;
@@ -966,25 +966,25 @@ namespace Doped
                     { 
                         //cursor for here
                         case 0:
-                            auxsprite[5].intial(0.47f, 0.36f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.36f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 1:
-                            auxsprite[5].intial(0.47f, 0.44f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.44f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 2:
-                            auxsprite[5].intial(0.47f, 0.52f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.52f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 3:
-                            auxsprite[5].intial(0.47f, 0.61f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.61f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 4:
-                            auxsprite[5].intial(0.47f, 0.68f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.68f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 5:
-                            auxsprite[5].intial(0.47f, 0.76f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.76f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                         case 6:
-                            auxsprite[5].intial(0.47f, 0.84f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
+                            auxsprite[(int)pic.curbarrel].intial(0.47f, 0.84f, 0f, 0f, 0f, 0f, 0.05f, 0.05f);
                             break;
                     }
                     stocktrack = menuselect;
@@ -1048,10 +1048,10 @@ namespace Doped
                     switch (menuselect)
                     {
                         case 0:
-                            auxsprite[5].intial(0.3f, 0.8f, 0f, 0f, 0f, 0f, 0.09f, 0.09f);
+                            auxsprite[(int)pic.curbarrel].intial(0.3f, 0.8f, 0f, 0f, 0f, 0f, 0.09f, 0.09f);
                             break;
                         case 1:
-                            auxsprite[5].intial(0.6f, 0.8f, 0f, 0f, 0f, 0f, 0.09f, 0.09f);
+                            auxsprite[(int)pic.curbarrel].intial(0.6f, 0.8f, 0f, 0f, 0f, 0f, 0.09f, 0.09f);
                             break;
                     
                     }
@@ -1508,43 +1508,43 @@ namespace Doped
                     switch (menuselect)
                     {
                         case 0:
-                            auxsprite[11].intial(0.055f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.055f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 1:
-                            auxsprite[11].intial(0.105f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.105f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 2:
-                            auxsprite[11].intial(0.155f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.155f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 3:
-                            auxsprite[11].intial(0.205f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.205f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 4:
-                            auxsprite[11].intial(0.255f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.255f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 5:
-                            auxsprite[11].intial(0.305f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.305f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 6:
-                            auxsprite[11].intial(0.355f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.355f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 7:
-                            auxsprite[11].intial(0.405f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.405f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 8:
-                            auxsprite[11].intial(0.455f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.455f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 9:
-                            auxsprite[11].intial(0.505f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.505f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 10:
-                            auxsprite[11].intial(0.65f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.65f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 11:
-                            auxsprite[11].intial(0.79f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.79f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 12:
-                            auxsprite[11].intial(0.885f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.885f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                     }
                     break;
@@ -2099,22 +2099,22 @@ namespace Doped
 
                     }
                     menucolour[menuselect] = Microsoft.Xna.Framework.Color.Red;
-                    if (menuselect == 0) { auxsprite[7].intial(0.09f, 0.49f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); } // cursor position
+                    if (menuselect == 0) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.49f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); } // cursor position
                     else
                     {
-                        if (menuselect == 1) { auxsprite[7].intial(0.09f, 0.55f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
+                        if (menuselect == 1) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.55f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
                         else
                         {
-                            if (menuselect == 2) { auxsprite[7].intial(0.09f, 0.61f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
+                            if (menuselect == 2) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.61f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
                             else
                             {
-                                if (menuselect == 3) { auxsprite[7].intial(0.09f, 0.67f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
+                                if (menuselect == 3) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.67f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
                                 else
                                 {
-                                    if (menuselect == 4) { auxsprite[7].intial(0.09f, 0.73f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
+                                    if (menuselect == 4) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.73f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
                                     else
                                     {
-                                        if (menuselect == 5) { auxsprite[7].intial(0.09f, 0.79f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
+                                        if (menuselect == 5) { auxsprite[(int)pic.KeyripButton].intial(0.09f, 0.79f, 0f, 0f, 0f, 0f, 0.52f, 0.08f); }
                                     }
                                 }
                             }
@@ -2706,43 +2706,43 @@ namespace Doped
                     switch (menuselect)
                     {
                         case 0:
-                            auxsprite[11].intial(0.055f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.055f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 1:
-                            auxsprite[11].intial(0.105f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.105f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 2:
-                            auxsprite[11].intial(0.155f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.155f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 3:
-                            auxsprite[11].intial(0.205f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.205f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 4:
-                            auxsprite[11].intial(0.255f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.255f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 5:
-                            auxsprite[11].intial(0.305f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.305f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 6:
-                            auxsprite[11].intial(0.355f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.355f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 7:
-                            auxsprite[11].intial(0.405f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.405f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 8:
-                            auxsprite[11].intial(0.455f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.455f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 9:
-                            auxsprite[11].intial(0.505f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.505f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 10:
-                            auxsprite[11].intial(0.65f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.65f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 11:
-                            auxsprite[11].intial(0.79f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.79f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                         case 12:
-                            auxsprite[11].intial(0.885f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
+                            auxsprite[(int)pic.Abutton].intial(0.885f, 0.68f, 0f, 0f, 0f, 0f, 0.045f, 0.06f);
                             break;
                     }
                     break;
@@ -2941,47 +2941,47 @@ namespace Doped
                             //gets a sprite and makes it position at 0.3,0.3 and gets sprite size of 0.4,0.5 and sets it to live
                             //sets police text line 1 to String
                             case 0:
-                                ads[13].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.GoldenRemedy].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "  Earn at least $" + milelimit[0].ToString() + " in Quick Play mode.";
                                 break;
                             case 1:
-                                ads[5].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.Ammonia].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "   Earn at least $" + milelimit[1].ToString() + " in Career mode.";
                                 break;
                             case 2:
-                                ads[12].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.TypeWriter].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "    Complete Dollar Dash in under " +milelimit[2].ToString() + " days.";
                                 break;
                             case 3:
-                                ads[2].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.Lactart].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "  Earn at least $" + milelimit[3].ToString() + " in Swingin' Twenties.";
                                 break;
                             case 4:
-                                ads[8].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.HealtUnderwear].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "Complete Brewster's Billions in under " + milelimit[4].ToString() +" days.";
                                 break;
                             case 5:
-                                ads[9].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.HEBE].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "          Last " + milelimit[5].ToString() + " days in Survival Mode.";
                                 break;
                             case 6:
-                                ads[7].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.ChickenStock].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "         Play and complete a custom game.";
                                 break;
                             case 7:
-                                ads[6].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.BicycleLamp].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "         Complete 15 non-custom games.";
                                 break;
                             case 8:
-                                ads[10].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.MaltBfast].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "      Beat DRANORIX Highscore for each Mode.";
                                 break;
                             case 9:
-                                ads[11].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.Power].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "       Find and beat the hidden game. (!?)";
                                 break;
                             case 10:
-                                ads[3].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
+                                ads[(int)adnam.Toothsoap].intial(0.3f, 0.3f, 0f, 0f, 0f, 0f, 0.4f, 0.5f);
                                 Policeupdate[0] = "All Milestones achieved. Bonus song unlocked!";
                                 break;
 
