@@ -21,8 +21,8 @@ namespace Doped
         /// </summary>
         public void Setup()
         {
-            // Reset on every entry. The storage-selector screen (SelectStorage) only opens its prompt
-            // while POPstep is 0.
+            // Reset on every entry. The storage-selector screen (SelectStorage) only opens its
+            // prompt while POPstep is 0.
             POPstep = 0;
             switch ((state)gamestate)
             {
